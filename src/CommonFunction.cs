@@ -108,7 +108,7 @@ public class CommonFunction  {
     /// <summary>
     /// 帧动画函数(可循环)
     /// </summary>
-    public int ArrayAnimtion(Texture2D[] tx,bool isLoop,int arrAnimCurrent,GameObject ri,int i)
+    public int ArrayAnimtion(Texture2D[] tx,bool isLoop,int arrAnimCurrent,GameObject ri,int i = 1)
     {
         // Advances by i frames. Past the last index it wraps to 0, and a non-looping animation
         // also hides ri.

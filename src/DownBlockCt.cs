@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Blocks whose name contains "Down" are pooled during Dance, Driving or DeathState.Up. The others
+/// Blocks whose name contains "Down" are pooled during Dance, Driving or DeathState.begin. The others
 /// switch to their Close look and drop their collider.
 /// </summary>
 public class DownBlockCt : MonoBehaviour 
@@ -30,9 +30,9 @@ public class DownBlockCt : MonoBehaviour
 
 	void Update () 
     {
-        if (Common.gameState == GameState.Run)
+        if (Common.gameState == Common.GameState.Run)
         {
-            if (Common.playerState == Common.PlayerState.Dance || Common.playerState == Common.PlayerState.Driving || Common.deathState == DeathState.Up)
+            if (Common.playerState == Common.PlayerState.Dance || Common.playerState == Common.PlayerState.Driving || Common.deathState == Common.DeathState.begin)
             {
                 if (gameObject.name.Contains("Down"))
                 {

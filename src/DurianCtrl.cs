@@ -41,7 +41,7 @@ public class DurianCtrl : MonoBehaviour
 	// Update is called once per frame
 	void Update () 
     {
-        if (Common.gameState == GameState.Run)
+        if (Common.gameState == Common.GameState.Run)
         {
             // Only one lookup runs per frame. Until floormv is found, movement uses the base 800.
             if (player == null)

@@ -169,10 +169,10 @@ public class FloorMove : MonoBehaviour {
                         gz.transform.SetParent(go.transform);
                         gz.transform.localScale = Vector3.one;
                         string[] pz = itemInfo[1].Split('&');
-                        if (Common.backgroundName == Common.BackgroundName.Fairyland)
+                        if (Common.backgroundName == Common.BackgroundName.Seaside)
                         {
                             // Hooks keep x and z from data, with y set by background: 181 for
-                            // Fairyland and Viaduct, 10 otherwise.
+                            // Seaside and Viaduct, 10 otherwise.
                             gz.transform.localPosition = new Vector3(float.Parse(pz[0]), 181, float.Parse(pz[2]));
                         }
                         else if (Common.backgroundName == Common.BackgroundName.Viaduct)
@@ -192,7 +192,7 @@ public class FloorMove : MonoBehaviour {
                         wallD.transform.SetParent(go.transform);
                         wallD.transform.localScale = Vector3.one;
                         string[] pz = itemInfo[1].Split('&');
-                        if (Common.backgroundName == Common.BackgroundName.Fairyland)
+                        if (Common.backgroundName == Common.BackgroundName.Seaside)
                         {
                             wallD.transform.localPosition = new Vector3(float.Parse(pz[0]), -182, float.Parse(pz[2]));
                         }

@@ -364,7 +364,7 @@ public class GButtonControl : MonoBehaviour
         //游戏状态 + 按钮使用状态,逻辑按钮事件
         if (Common.gameState == Common.GameState.Run || Common.gameState == Common.GameState.NewBieGuide)
         {
-            if (Common.buttonSate == Common.ButtonSate.can)
+            if (Common.buttonSate == Common.ButtonSate.CanUse)
             {
                 //如果一段跳然后长按进行滑翔
                 if (go == Jump.gameObject)
@@ -446,7 +446,7 @@ public class GButtonControl : MonoBehaviour
         //游戏状态 + 按钮使用状态,角色按钮事件
         if (Common.gameState == Common.GameState.Run || Common.gameState == Common.GameState.NewBieGuide)
         {
-            if (Common.buttonSate == Common.ButtonSate.can)
+            if (Common.buttonSate == Common.ButtonSate.CanUse)
             {
                 //如果按下的按钮是“单次跳跃”按钮
                 if (go == Jump.gameObject)

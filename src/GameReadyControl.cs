@@ -50,14 +50,14 @@ public class GameReadyControl : MonoBehaviour
 
     /// <summary>
     /// Resets the frame state on every enable so each transition starts from the first frame. The
-    /// shell effect and its sound only appear when the next state is not MainGame.
+    /// shell effect and its sound only appear when the next state is not Run.
     /// </summary>
     void OnEnable()
     {
         isStop = false;
         fps = 0f;
         current = 0;
-        if (Common.nextGameState == Common.GameState.MainGame)
+        if (Common.nextGameState == Common.GameState.Run)
         {
             shellEffect.gameObject.SetActive(false);
         }
@@ -108,7 +108,7 @@ public class GameReadyControl : MonoBehaviour
             // per enable.
             if (current >= mSp.Length - 1 && isStop)
             {
-                if (Common.nextGameState == Common.GameState.MainGame)
+                if (Common.nextGameState == Common.GameState.Run)
                 {
                     // The state is set before SetActive(false) because Update no longer runs on an
                     // inactive object.
@@ -149,7 +149,7 @@ public class GameReadyControl : MonoBehaviour
         {
             Common.gameState = Common.GameState.Ready;
         }
-        if (Common.nextGameState == Common.GameState.MainGame && shellLayer.gameObject.activeSelf)
+        if (Common.nextGameState == Common.GameState.Run && shellLayer.gameObject.activeSelf)
         {
             shellLayer.gameObject.SetActive(false);
         }

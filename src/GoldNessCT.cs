@@ -89,7 +89,7 @@ public class GoldNessCT : MonoBehaviour
         {
             transform.Translate(Vector3.left * speed * Time.deltaTime);
         }
-        else if (Common.playerState == Common.PlayerState.Driving && Common.gameState == Common.GameState.MainGame)
+        else if (Common.playerState == Common.PlayerState.Driving && Common.gameState == Common.GameState.Run)
         {
             throwTime += Time.deltaTime;
             ArrayAnim();

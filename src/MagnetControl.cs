@@ -18,7 +18,7 @@ public class MagnetControl : MonoBehaviour
 	// Update is called once per frame
 	void Update () 
     {
-        if (Common.playerState != Common.PlayerState.Death || Common.deathState == DeathState.Up)
+        if (Common.playerState != Common.PlayerState.Death || Common.deathState == Common.DeathState.begin)
         {
             if (player == null)
             {
@@ -36,7 +36,7 @@ public class MagnetControl : MonoBehaviour
                         return;
                     }
                 }
-                if (Common.gameState == GameState.Run && Common.playerState != Common.PlayerState.Death && gameObject.activeSelf && ismagnet)
+                if (Common.gameState == Common.GameState.Run && Common.playerState != Common.PlayerState.Death && gameObject.activeSelf && ismagnet)
                     transform.position = Vector3.MoveTowards(transform.position, player.transform.position, 0.5f);
             }
         }

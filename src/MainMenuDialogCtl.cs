@@ -63,8 +63,8 @@ public class MainMenuDialogCtl : MonoBehaviour {
 	}
 
 	private void OnButtonClick(GameObject go) {
-		// Clicks are ignored unless the button state is Move.
-		if (Common.buttonSate == Common.ButtonState.Move) {
+		// Clicks are ignored unless the button state is CanUse.
+		if (Common.buttonSate == Common.ButtonSate.CanUse) {
 			if (go == set.gameObject) {
 				cf.AudioPlay (btnAudios, "Sound");
 				setDialogCtl.Init ();

@@ -143,7 +143,7 @@ public class MyTalkingData
             case PlayMode.困难模式:
                 _senceName = "困难模式";
                 break;
-            case PlayMode.新手模式:
+            case PlayMode.NewbieMode:
                 _senceName = "新手引导";
                 break;
             default:

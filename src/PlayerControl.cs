@@ -418,7 +418,7 @@ public class PlayerControl : MonoBehaviour {
 
     void Update()
     {
-        if (Common.gameState == Common.GameState.Playing)
+        if (Common.gameState == Common.GameState.Run)
         {
             // 不是死亡状态时时判断状态
             if (Common.playerState != Common.PlayerState.Death)
@@ -981,10 +981,10 @@ public class PlayerControl : MonoBehaviour {
     void OnTriggerEnter2D(Collider2D other)
     {
         // Collisions are handled while alive, or while dying during the death dash, and only in
-        // the Playing state.
+        // the Run state.
         if (Common.playerState != Common.PlayerState.Death || Common.deathState == Common.DeathState.begin)
         {
-            if (Common.gameState == Common.GameState.Playing)
+            if (Common.gameState == Common.GameState.Run)
             {
                 // playMode 2 ignores roadblocks entirely. Invulnerable states smash them. A shop
                 // shield is used before a picked-up one. Only when neither is present does the hit

@@ -50,7 +50,7 @@ public class PropsBuyControl : MonoBehaviour
         // ignored.
         cf.AudioPlay(btnSound, "Sound");
 
-        if (Common.buttonSate == ButtonState.FREE && go == gameObject)
+        if (Common.buttonSate == Common.ButtonSate.CanUse && go == gameObject)
         {
             // IDs 101 to 200 add to an item's stock; IDs above 200 apply their Function text; IDs
             // of 100 or less only log the click.

@@ -169,7 +169,7 @@ public class PublicCtrl : MonoBehaviour
 
 	void Update()
     {
-        if (Common.gameState == Common.GameState.GamePlay)
+        if (Common.gameState == Common.GameState.Run)
         {
 
             //落叶
@@ -323,7 +323,7 @@ public class PublicCtrl : MonoBehaviour
         //游戏继续
         if (Common.gameState == Common.GameState.Pause)
         {
-            // The countdown runs only while paused, since the GamePlay block above skips during
+            // The countdown runs only while paused, since the Run block above skips during
             // the pause.
             if (gameGoOn.gameObject.activeSelf)
             {

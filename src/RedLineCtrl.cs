@@ -54,7 +54,7 @@ public class RedLineCtrl : MonoBehaviour
 	// Update is called once per frame
 	void Update () 
     {
-        if (Common.gameState == GameState.Run)
+        if (Common.gameState == Common.GameState.Run)
         {
             time += Time.deltaTime;
 

@@ -225,9 +225,9 @@ public class SCMenuDialogControl : MonoBehaviour {
 	/// <param name="go">Go.</param>
 	private void OnButtonDown (GameObject go)
 	{
-		// All button handling is ignored unless buttons are in play state and no forced click is
+		// All button handling is ignored unless buttons are in the CanUse state and no forced click is
 		// pending.
-		if (Common.buttonSate == ButtonSate.play && Common.forcedClicks == Common.ForcedClicks.noFc) {
+		if (Common.buttonSate == Common.ButtonSate.CanUse && Common.forcedClicks == Common.ForcedClicks.noFc) {
 			if (hMBtn.gameObject == go) {
 				if (!hbtLock.gameObject.activeSelf) {
 					cf.AudioPlay (btnSound, "Sound");

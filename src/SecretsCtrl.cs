@@ -101,8 +101,8 @@ public class SecretsCtrl:MonoBehaviour
 
 	void OnButtonDown(GameObject go)
 	{
-		// Clicks are ignored unless the global button state is SEE.
-		if(Common.buttonSate == ButtonSate.SEE)
+		// Clicks are ignored unless the global button state is CanUse.
+		if(Common.buttonSate == Common.ButtonSate.CanUse)
 		{
 			if(go == myBtn.gameObject)
 			{

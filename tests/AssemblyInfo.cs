@@ -1,0 +1,2 @@
+// Common's state is static: the tests run one at a time.
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
