@@ -20,12 +20,9 @@ public static partial class Scenes
 
 	static void MainGame()
 	{
-		Vector3 canvas = new Vector3(0.01f, 0.01f, 0.01f);
-
 		// The game layer: the role's background with the scrolling floor and backgrounds, the nodes the
 		// role and GoldNess slide to, GoldNess, and the magnet and dance effects that follow the role.
 		GameObject mainGame = Make("MainGame");
-		mainGame.transform.localScale = canvas;
 		mainGame.AddComponent<MainGameInit>();
 		mainGame.AddComponent<GameInit>();
 		mainGame.AddComponent<AudioSource>();
@@ -51,7 +48,6 @@ public static partial class Scenes
 		// The UI canvas: the run's controls (shown when the run starts), the ready and bonus-game layers,
 		// the pause, death and results dialogs, and the resume countdown.
 		GameObject buttonCt = Make("ButtonCt");
-		buttonCt.transform.localScale = canvas;
 		buttonCt.AddComponent<AdsMOGOAnidroid>();
 		GameObject control = Make("Control", buttonCt, false);
 		GameObject up = Make("Up", control);
@@ -97,7 +93,6 @@ public static partial class Scenes
 
 		// The effects that the role's states show, animated by PublicCtrl.
 		GameObject effects = Make("Effects");
-		effects.transform.localScale = canvas;
 		effects.AddComponent<PublicCtrl>();
 		Make("LuoYe", effects, false);
 		foreach (string effect in new[] { "HuDun", "QiChe", "Smoke", "Decline", "Run", "PfEat", "Magnet", "Dance" })
@@ -111,6 +106,10 @@ public static partial class Scenes
 		pool.objectPrefabs = gamePoolPrefabs;
 		pool.amountToBuffer = gamePoolBuffer;
 		Make("ShellObjectPool").AddComponent<ObjectPool>().objectPrefabs = shellPoolPrefabs;
+
+		// The canvases' scale, set last: Make keeps the world scale of what it places under a parent.
+		foreach (GameObject layer in new[] { mainGame, buttonCt, effects })
+			layer.transform.localScale = new Vector3(0.01f, 0.01f, 0.01f);
 
 		GameObject camera = Make("Main Camera");
 		camera.tag = "MainCamera";
@@ -175,7 +174,7 @@ public static partial class Scenes
 			pool(Host.NewPrefab(bg + "Floor"), 3);
 			pool(Host.NewPrefab(bg + "MSBG"), 2);
 			pool(Host.NewPrefab(bg + "DVBG"), 2);
-			pool(Prefab(bg + "Subsidence", "roadblock", 200, 60), 1);
+			pool(Prefab(bg + "Subsidence", "roadblock", 200, 120), 1);
 			// Hanging blocks: the bottom edge at y -40 on the floor, above a sliding role, below a running one.
 			GameObject gouZi = Prefab(bg + "GouZi", "DownBlock", 100, 400, typeof(DownBlockCt));
 			gouZi.GetComponent<BoxCollider2D>().offset = new Vector2(0, 200 - 40 - (bg == "City" ? 10 : 181));
@@ -196,10 +195,33 @@ public static partial class Scenes
 			pool(p, 1);
 		}
 
-		// The road items of road.txt, tagged as PlayerControl reads them.
-		pool(Prefab("coins", "coins", 50, 50, typeof(CoinsCtrl), typeof(MagnetControl)), 30);
-		pool(Prefab("YinBi", "coins", 50, 50, typeof(CoinsCtrl), typeof(MagnetControl)), 30);
-		pool(Prefab("ZuanShi", "coins", 50, 50, typeof(MagnetControl)), 5);
+		// The road items of road.txt, tagged as PlayerControl reads them, at sizes that a running, jumping
+		// or sliding role meets as the roads place them (the floor's ground items at y -100 to -120).
+		pool(Prefab("coins", "coins", 50, 50, typeof(CoinsCtrl), typeof(MagnetControl)), 40);
+		pool(Prefab("YinBi", "coins", 50, 50, typeof(CoinsCtrl), typeof(MagnetControl)), 20);
+		pool(Prefab("ZuanShi", "coins", 50, 50, typeof(MagnetControl)), 2);
+		pool(Prefab("QuestionMark", "QuestionMark", 40, 400), 2);
+		pool(Prefab("LuZhang", "roadblock", 80, 80), 2);
+		GameObject dog = Prefab("Dog", "assailable", 80, 100, typeof(DogControl));
+		Make("Down", dog);
+		Make("StandUp", dog, false);
+		pool(dog, 2);
+		pool(Prefab("Granny", "assailable", 80, 100, typeof(GrannyControl)), 1);
+		pool(Prefab("Ugly", "assailable", 80, 100, typeof(UglyCtr)), 1);
+		GameObject piton = Prefab("Piton", "assailable", 80, 100, typeof(Piton));
+		Make("Thorn", piton, false);
+		pool(piton, 1);
+		pool(Prefab("Spider", "assailable", 80, 80, typeof(SpiderCtrl)), 1);
+		GameObject fire = Prefab("Fire", "assailable", 80, 100);
+		Make("Flame", fire).AddComponent<Image>();
+		fire.AddComponent<FireCtrl>();
+		pool(fire, 1);
+		// A spring: the role lands on its pad, whose parent carries the tag.
+		GameObject spring = Prefab("TanHuang", "tanhuang", 0, 0, typeof(TangHuangCtrl));
+		BoxCollider2D pad = Make("Pad", spring).AddComponent<BoxCollider2D>();
+		pad.size = new Vector2(100, 60);
+		pad.isTrigger = true;
+		pool(spring, 1);
 
 		gamePoolPrefabs = prefabs.ToArray();
 		gamePoolBuffer = buffer.ToArray();

@@ -904,11 +904,10 @@ public class GButtonControl : MonoBehaviour
             //如果按下的按钮为“重新开始”按钮
             if (go == restart.gameObject)
             {
-                // Resets both states before reloading because they are static and would carry over
-                // into the new scene.
-                Common.gameState = Common.GameState.Run;
-                Common.playerState = Common.PlayerState.Run;
-                Application.LoadLevel("MainGame");
+                // Reloads through the loading scene, which resets the states: they are static and
+                // would carry over into the new scene.
+                Common.loadName = "MainGame";
+                Application.LoadLevel("LoadingStart");
             }
             //如果按下的按钮为“退出游戏”按钮
             if (go == exits.gameObject)
@@ -1056,9 +1055,8 @@ public class GButtonControl : MonoBehaviour
                     begin_DanceImage.fillAmount = 1 - beginSTime / 3;
                 }
 
-                // While the death state is defaul the offer is closed straight away, so it stays
-                // open only while deathState has some other value at the start.
-                if (Common.deathState == Common.DeathState.defaul)
+                // A death during the offer closes it at once.
+                if (Common.deathState != Common.DeathState.defaul)
                 {
                     begin_Dance.gameObject.SetActive(false);
                     begin_Driving.gameObject.SetActive(false);

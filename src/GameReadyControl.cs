@@ -180,7 +180,7 @@ public class GameReadyControl : MonoBehaviour
     }
     /// <summary>
     /// Starts a new run: picks a different background, counts the visit, adds haogandu to the
-    /// player's total, and realigns the scrolling layers.
+    /// run's liking, and realigns the scrolling layers.
     /// </summary>
     public void GoToMainGame(int haogandu)
     {
@@ -188,7 +188,7 @@ public class GameReadyControl : MonoBehaviour
 
         playerCt.goShellTimes++;
         playerCt.GIReset();
-        playerCt.haoganduCount += haogandu;
+        gbc.GetComponent<GButtonControl>().GameAdd(haogandu, "Liking");
 
 
         // x = (floorRoad + 2) * -1280. For example, floorRoad 0 gives -2560 and floorRoad 3 gives

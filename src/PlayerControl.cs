@@ -406,7 +406,7 @@ public class PlayerControl : MonoBehaviour {
         rightWheel.gameObject.SetActive(false);
         // floorPoint must already hold the role value from Init, or the player is placed on the
         // wrong ground line.
-        transform.localPosition = new Vector3(-300, floorPoint, 0);
+        transform.localPosition = new Vector3(playernode.anchoredPosition3D.x, floorPoint, 0);
         Common.playerState = Common.PlayerState.Run;
         PlayerAnimation("paobu");
         // A time scale of 0 freezes the run animation until something else sets sa.timeScale
@@ -1232,7 +1232,7 @@ public class PlayerControl : MonoBehaviour {
                     }
                 }
                 // 弹簧
-                if (other.transform.parent.gameObject.CompareTag("tanhuang") && (Common.playerState != Common.PlayerState.Driving && Common.playerState != Common.PlayerState.Dance))
+                if (other.transform.parent.gameObject.CompareTag("tanhuang") && (Common.playerState != Common.PlayerState.Driving && Common.playerState != Common.PlayerState.Dance && Common.deathState != Common.DeathState.begin))
                 {
                     tanhuang = other.transform.parent.GetComponent<RawImage>();
                     fps = tanhuangPic.Length;
