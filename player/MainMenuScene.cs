@@ -28,8 +28,6 @@ public static partial class Scenes
 		SetDialogControl set = Make("SetDialog", mainMenu, false).AddComponent<SetDialogControl>();
 		Toggle music = Make("Toggle", Make("Music", set.gameObject)).AddComponent<Toggle>();
 		Toggle sound = Make("Toggle", Make("Sound", set.gameObject)).AddComponent<Toggle>();
-		music.isOn = true;
-		sound.isOn = true;
 		music.onValueChanged.AddListener(on => set.MusicToggleClick());
 		sound.onValueChanged.AddListener(on => set.SoundToggleClick());
 		Make("Team", mainMenu, false);
@@ -41,7 +39,6 @@ public static partial class Scenes
 		// The mode menu: the attribute panel shows while the role picture is held; the prop shop shows first.
 		GameObject scMenu = Make("SCMenu", dialog, false);
 		scMenu.AddComponent<SCMenuDialogControl>();
-		scMenu.AddComponent<AudioSource>();
 		Make("AttributeUI", Make("Left", scMenu), false);
 		GameObject shopView = Make("ShopScrollView", Make("ShopScrollViewBG", Make("Right", scMenu)));
 		Make("ShopCommodity", shopView);
@@ -57,7 +54,6 @@ public static partial class Scenes
 
 		GameObject roleLvUp = Make("RoleLvUp", dialog, false);
 		roleLvUp.AddComponent<RoleLvUpControl>();
-		Make("ManJiTips", Make("Right", roleLvUp), false);
 		Make("LvUpHalo", Make("Left", roleLvUp), false).AddComponent<LvUpEftCtrl>();
 
 		// The pay dialog: four packs "0" to "3", and the loading cover beside it.
@@ -83,7 +79,6 @@ public static partial class Scenes
 		// A card of the role strip, named by its role id: what only some cards show starts hidden.
 		GameObject roleItem = Host.NewPrefab("RoleItem");
 		roleItem.AddComponent<RoleItemControl>();
-		roleItem.AddComponent<RawImage>();
 		Make("TickOff", roleItem, false);
 		Make("IsSelect", Make("LvUpBtn", roleItem), false);
 		Make("LvLimitTips", roleItem, false);
@@ -97,7 +92,7 @@ public static partial class Scenes
 		GameObject shopItem = Host.NewPrefab("ShopItem");
 		Make("BuyBG", shopItem).AddComponent<PropsBuyControl>();
 		Make("InUse", shopItem, false);
-		Make("Text", Make("Count", shopItem, false)).AddComponent<Text>().text = "0";
+		Make("Count", shopItem, false);
 		Host.RegisterPrefab("UIPrefab/ShopItem", shopItem);
 	}
 }

@@ -1354,11 +1354,11 @@ public class GButtonControl : MonoBehaviour
         if (Common.gameState == Common.GameState.NewBieGuide)
         {
             // The first press on the highlighted button ends the pause for that guide step, moves
-            // to the next step, puts the button back under this object and returns the overlay to
+            // to the next step, puts the button back under the Down panel and returns the overlay to
             // the pool.
             Common.gameState = Common.GameState.Run;
             Common.helpStep++;
-            go.transform.SetParent(transform);
+            go.transform.SetParent(downPart);
             op.AddPoolObject(GameObject.Find("NewbieGuide"));
             Common.ButtonIsUse(false);
         }

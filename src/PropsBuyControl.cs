@@ -30,9 +30,9 @@ public class PropsBuyControl : MonoBehaviour
         op = op != null ? op : GameObject.Find("ObjectPool").GetComponent<ObjectPool>();
         TMC = GameObject.Find("Top").GetComponent<TopMenuControl>();
         EventTriggerListener.Get(gameObject).onDown = OnButtonDown;
-        // The parent object must be named with an integer that indexes Common.propsData, or
-        // parsing throws.
-        index = int.Parse(transform.parent.name);
+        // The parent object is named with the integer that indexes Common.propsData. The guide's
+        // step 13 lifts box 0's button under MainDialog before this runs, which leaves index 0.
+        int.TryParse(transform.parent.name, out index);
         btnSound = btnSound != null ? btnSound : GameObject.Find("MainDialog").GetComponent<AudioSource>();
 
     }

@@ -34,7 +34,8 @@ public class TopMenuControl : MonoBehaviour
 
     CommonFunction cf = new CommonFunction();
 
-    void Start()
+    // Awake, so the guide's Over step can refresh the bar in the frame the mode menu opens.
+    void Awake()
     {
         Init();
     }

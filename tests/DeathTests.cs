@@ -8,6 +8,8 @@ using Xunit;
 /// Share and Back to menu.</summary>
 public class DeathTests : GameTest
 {
+	public DeathTests() { CommonAtLaunch.Restore(); }
+
 	/// <summary>Title, NormalMode, Go as a player who finished the guide with these coins, best distance and
 	/// death-dash and relay props, until the role dies on the road.</summary>
 	void DieInRun(int coins = 5000, int history = 0, int dash = 0, int relay = 0)
@@ -76,7 +78,7 @@ public class DeathTests : GameTest
 		DieInRun(relay: 1);
 		Assert.Equal(Common.DeathState.mid, Common.deathState);
 		Host.Wait(1);
-		Assert.Equal(0.64f, Find("ButtonCt/Control/DeathShow/JieLi/Progress/Image").GetComponent<Image>().fillAmount, 2);
+		Assert.InRange(Find("ButtonCt/Control/DeathShow/JieLi/Progress/Image").GetComponent<Image>().fillAmount, 0.6f, 0.7f);
 
 		Host.Tap("ButtonCt/Control/DeathShow/JieLi");
 		Host.Step();

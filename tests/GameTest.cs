@@ -1,5 +1,8 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
+using System.Linq;
+using System.Reflection;
 using UnityEngine;
 
 /// <summary>
@@ -15,7 +18,8 @@ public abstract class GameTest : IDisposable
 		Directory.CreateDirectory(dataPath);
 		Environment.SetEnvironmentVariable("GAME_DATA_PATH", dataPath);
 		Host.Reset();
-		typeof(Common).TypeInitializer.Invoke(null, null);
+		CommonAtLaunch.Restore();
+		TalkingDataGA.Records.Clear();
 		AndroidJavaObject.PayAnswersPaid = false;
 	}
 
@@ -35,5 +39,28 @@ public abstract class GameTest : IDisposable
 	{
 		Host.Reset();
 		try { Directory.Delete(dataPath, true); } catch (IOException) { }
+	}
+}
+
+/// <summary>Common's static fields as at launch, kept when the test assembly loads (a type's
+/// initialisers run only once).</summary>
+static class CommonAtLaunch
+{
+	static Dictionary<FieldInfo, object> values;
+
+	[System.Runtime.CompilerServices.ModuleInitializer]
+	internal static void Keep()
+	{
+		values = typeof(Common).GetFields(BindingFlags.Public | BindingFlags.Static).ToDictionary(f => f, f => f.GetValue(null));
+	}
+
+	/// <summary>Values and strings as kept; arrays copied; lists and records new.</summary>
+	public static void Restore()
+	{
+		foreach (KeyValuePair<FieldInfo, object> p in values)
+		{
+			object v = p.Value;
+			p.Key.SetValue(null, v == null || v is string || v.GetType().IsValueType ? v : v is Array ? ((Array)v).Clone() : Activator.CreateInstance(v.GetType()));
+		}
 	}
 }

@@ -6,10 +6,15 @@ using Xunit;
 /// <summary>The run: its start, the controls, pickups and hazards, pause; then the rules they rest on.</summary>
 public class RunTests : GameTest
 {
-	/// <summary>Title, NormalMode, Go as a player who finished the guide, until the controls are up.</summary>
-	void StartRun(bool stillRoad = false)
+	public RunTests() { CommonAtLaunch.Restore(); }
+
+	/// <summary>Title, NormalMode, Go as a player who finished the guide, with these opening dances and
+	/// shields bought, until the controls are up.</summary>
+	void StartRun(bool stillRoad = false, int dances = 0, int shields = 0)
 	{
 		Launch();
+		Common.propsData[1].Count = dances;
+		Common.propsData[2].Count = shields;
 		Common.basePlayerData.IsHelp = 1;
 		Common.basePlayerData.HelpStep = 25;
 		Host.Tap("Begin");
@@ -60,7 +65,7 @@ public class RunTests : GameTest
 	[Fact]
 	public void RunStartsWithTheRoleInPlaceAndTheRoadScrolling()
 	{
-		StartRun();
+		StartRun(dances: 1);
 		PlayerControl player = Player;
 		Assert.Equal(Common.GameState.Run, Common.gameState);
 		Assert.Equal(Find("PlayerNode").transform.localPosition, player.transform.localPosition);
@@ -70,6 +75,9 @@ public class RunTests : GameTest
 		Assert.NotNull(Find("Distanview").GetComponent<DistaviewMove>());
 		Assert.NotNull(Find("ButtonCt").transform.Find("ReadyLayer").GetComponent<GameReadyControl>());
 		Assert.NotNull(Find("ButtonCt/Control/Down/Jump"));
+		// An owned opening dance is offered as the run starts.
+		Assert.NotNull(Find("ButtonCt/Control/BeginShow/Dance"));
+		Assert.True(Common.isShop_Dance);
 		// The two first tiles hold road.txt's first tiles of the first road.
 		Transform floor = Find("Floor").transform;
 		Assert.Equal(Common.roadData[0].RoadInfo[1].Split('#').Length - 1, floor.GetChild(1).childCount);
@@ -154,6 +162,7 @@ public class RunTests : GameTest
 		Assert.NotNull(Find("ButtonCt/PauseMenu"));
 		Host.Tap("ButtonCt/PauseMenu/Restart");
 		Until(() => Find("ButtonCt/Control") != null);
+		Host.Step();
 		Assert.Equal(Common.GameState.Run, Common.gameState);
 
 		Host.Pause();
@@ -198,46 +207,30 @@ public class RunTests : GameTest
 	[Fact]
 	public void ShieldsAreSpentBeforeDeathButNotUnderAHangingBlock()
 	{
-		Launch();
-		Common.propsData[2].Count = 1;
-		StartRunFromTitle();
-		Common.floorMoveSpeed = 0;
+		StartRun(stillRoad: true, shields: 1);
+		PlayerControl player = Player;
 		Assert.True(Common.isShop_ChengGuan);
 		Assert.NotNull(Find("Effects/HuDun"));
 
 		// The bought shield goes first, and is saved spent; a picked one does not stack on it.
 		Place("Props_Chenguan", 0, -60);
-		Assert.False(Player.isHaveCG);
+		Assert.False(player.isHaveCG);
 		Place("LuZhang", 0, -120);
 		Assert.Equal(Common.PlayerState.Run, Common.playerState);
 		Assert.False(Common.isShop_ChengGuan);
 		Assert.EndsWith(",0", PlayerPrefs.GetString("diaosiAnd Props城管护盾"));
 
 		Place("Props_Chenguan", 0, -60);
-		Assert.True(Player.isHaveCG);
+		Assert.True(player.isHaveCG);
 		Place("Dog", 0, -110);
 		Assert.Equal(Common.PlayerState.Run, Common.playerState);
-		Assert.False(Player.isHaveCG);
+		Assert.False(player.isHaveCG);
 		Assert.Null(Find("Effects/HuDun"));
 
 		Place("Props_Chenguan", 0, -60);
 		Place("CityGouZi", 0, 10);
-		Assert.False(Player.isHaveCG);
+		Assert.False(player.isHaveCG);
 		Assert.Equal(Common.PlayerState.Death, Common.playerState);
-	}
-
-	/// <summary>StartRun's taps from the title when the test set the player up first.</summary>
-	void StartRunFromTitle()
-	{
-		Common.basePlayerData.IsHelp = 1;
-		Common.basePlayerData.HelpStep = 25;
-		Host.Tap("Begin");
-		Host.Wait(1);
-		Host.Tap("NormalMode");
-		Host.Wait(1);
-		Host.Tap("Go");
-		Until(() => Find("ButtonCt/Control") != null);
-		Host.Step();
 	}
 
 	[Fact]
