@@ -80,7 +80,7 @@ public static partial class Scenes
 		Make("ThreadBtn", thumbUp).transform.localPosition = new Vector3(200, 0, 0);
 		GameObject fangPi = Make("FangPi", shellLayer, false);
 		fangPi.AddComponent<FangPiControl>();
-		Make("Circle", Make("Point", Make("Background", Make("Slider", fangPi))));
+		Make("Target", Make("Point", Make("Background", Make("Slider", fangPi))));
 		Make("HelpDialog", shellLayer, false).AddComponent<HelpCtrl>();
 		Make("PauseMenu", shellLayer, false);
 
@@ -174,7 +174,7 @@ public static partial class Scenes
 			pool(Host.NewPrefab(bg + "Floor"), 3);
 			pool(Host.NewPrefab(bg + "MSBG"), 2);
 			pool(Host.NewPrefab(bg + "DVBG"), 2);
-			pool(Prefab(bg + "Subsidence", "roadblock", 200, 120), 1);
+			pool(Prefab(bg + "Subsidence", "roadblock", 100, 120), 1);
 			// Hanging blocks: the bottom edge at y -40 on the floor, above a sliding role, below a running one.
 			GameObject gouZi = Prefab(bg + "GouZi", "DownBlock", 100, 400, typeof(DownBlockCt));
 			gouZi.GetComponent<BoxCollider2D>().offset = new Vector2(0, 200 - 40 - (bg == "City" ? 10 : 181));
@@ -190,7 +190,7 @@ public static partial class Scenes
 		// The props: picked up on the road (the floor draws one of them for each "Props" item).
 		foreach (string prop in new[] { "Props_Rose", "Props_Chenguan", "Props_Dance", "Props_Driving", "Props_Magnet" })
 		{
-			GameObject p = Prefab(prop, "props", 80, 80);
+			GameObject p = Prefab(prop, "props", 60, 60);
 			Host.RegisterPrefab("PropsPrefab/" + prop, p);
 			pool(p, 1);
 		}
@@ -201,18 +201,18 @@ public static partial class Scenes
 		pool(Prefab("YinBi", "coins", 50, 50, typeof(CoinsCtrl), typeof(MagnetControl)), 20);
 		pool(Prefab("ZuanShi", "coins", 50, 50, typeof(MagnetControl)), 2);
 		pool(Prefab("QuestionMark", "QuestionMark", 40, 400), 2);
-		pool(Prefab("LuZhang", "roadblock", 80, 80), 2);
-		GameObject dog = Prefab("Dog", "assailable", 80, 100, typeof(DogControl));
+		pool(Prefab("LuZhang", "roadblock", 60, 60), 2);
+		GameObject dog = Prefab("Dog", "assailable", 60, 80, typeof(DogControl));
 		Make("Down", dog);
 		Make("StandUp", dog, false);
 		pool(dog, 2);
-		pool(Prefab("Granny", "assailable", 80, 100, typeof(GrannyControl)), 1);
-		pool(Prefab("Ugly", "assailable", 80, 100, typeof(UglyCtr)), 1);
-		GameObject piton = Prefab("Piton", "assailable", 80, 100, typeof(Piton));
+		pool(Prefab("Granny", "assailable", 60, 80, typeof(GrannyControl)), 1);
+		pool(Prefab("Ugly", "assailable", 60, 80, typeof(UglyCtr)), 1);
+		GameObject piton = Prefab("Piton", "assailable", 60, 80, typeof(Piton));
 		Make("Thorn", piton, false);
 		pool(piton, 1);
 		pool(Prefab("Spider", "assailable", 80, 80, typeof(SpiderCtrl)), 1);
-		GameObject fire = Prefab("Fire", "assailable", 80, 100);
+		GameObject fire = Prefab("Fire", "assailable", 60, 80);
 		Make("Flame", fire).AddComponent<Image>();
 		fire.AddComponent<FireCtrl>();
 		pool(fire, 1);

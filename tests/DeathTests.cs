@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Reflection;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -51,7 +52,7 @@ public class DeathTests : GameTest
 	{
 		Until(() => Find("ButtonCt/DeathMenu") != null);
 		GButtonControl gbc = Find("ButtonCt/Control").GetComponent<GButtonControl>();
-		int gameCoins = (int)typeof(GButtonControl).GetField("gameCoins", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(gbc);
+		int gameCoins = (int)typeof(GButtonControl).GetField("gameCoins", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(gbc);
 		Host.Tap("ButtonCt/DeathMenu/Rmrematch");
 		return gameCoins;
 	}

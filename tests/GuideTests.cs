@@ -16,13 +16,12 @@ public class GuideTests : GameTest
 		+ "tap ButtonCt/Attack; wait 4; tap ButtonCt/Dance; wait 15; tap ButtonCt/Driving; wait 11;"
 		+ "tap ButtonCt/NewbieGuide; wait 0.5; tap ButtonCt/NewbieGuide; wait 1";
 	// The menu part (box buy, Role, LvUpBtn, LvUpButton, Back, Back, Say, NormalMode, Go) and the normal run's
-	// opening drive, to the death and back to the menu.
+	// opening drive, then Pause and Exits back to the menu.
 	const string MenuAndRun = "tap MainDialog/BuyBG; wait 1; tap MainDialog/NewbieGuide; wait 0.5; tap MainDialog/NewbieGuide; wait 0.5;"
 		+ "tap MainDialog/Role; wait 1; tap MainDialog/LvUpBtn; wait 1; tap MainDialog/LvUpButton; wait 1; tap MainDialog/Back; wait 1;"
 		+ "tap MainDialog/Back; wait 1; tap MainDialog/NewbieGuide; wait 0.5; tap MainDialog/NewbieGuide; wait 0.5;"
-		+ "tap MainDialog/NormalMode; wait 1; tap MainDialog/Go; wait 5; tap ButtonCt/Shop_DrivingBtn; wait 30;"
-		+ "tap ButtonCt/DeathMenu/Rmrematch; wait 3; tap ButtonCt/JieSuanDialog/Left/GoMainMenu; wait 5";
-	const string Dbg = "";
+		+ "tap MainDialog/NormalMode; wait 1; tap MainDialog/Go; wait 5; tap ButtonCt/Shop_DrivingBtn; wait 10;"
+		+ "tap ButtonCt/Control/Up/Pause; wait 1; tap ButtonCt/PauseMenu/Exits; wait 5";
 
 	static void Run(string commands)
 	{
@@ -32,9 +31,7 @@ public class GuideTests : GameTest
 			if (parts[0] == "wait")
 				Host.Wait(float.Parse(parts[1], CultureInfo.InvariantCulture));
 			else
-			{
-				try { Host.Tap(parts[1]); } catch { System.Console.WriteLine("DBG " + Common.playMode + " " + Common.gameState + " " + Common.playerState + " " + Common.deathState + "\n" + Host.Show("ButtonCt")); throw; }
-			}
+				Host.Tap(parts[1]);
 		}
 	}
 
@@ -45,7 +42,7 @@ public class GuideTests : GameTest
 	void Relaunch()
 	{
 		Host.Reset();
-		typeof(Common).TypeInitializer.Invoke(null, null);
+		CommonAtLaunch.Restore();
 		Launch();
 	}
 
@@ -54,6 +51,7 @@ public class GuideTests : GameTest
 	{
 		Launch();
 		Run(Tutorial);
+		Assert.NotNull(Find("ButtonCt/Control/Down/Jump"));
 		Assert.Equal("500", Text("ButtonCt/NewbieGuide/JieSuan/Image/Image/Coins/Text"));
 		Run("tap ButtonCt/NewbieGuide/JieSuan/Over; wait 5");
 		Assert.Equal("1500", Text("MainDialog/Top/Gold/Count"));
