@@ -9,8 +9,6 @@ using Xunit;
 /// Share and Back to menu.</summary>
 public class DeathTests : GameTest
 {
-	public DeathTests() { CommonAtLaunch.Restore(); }
-
 	/// <summary>Title, NormalMode, Go as a player who finished the guide with these coins, best distance and
 	/// death-dash and relay props, until the role dies on the road.</summary>
 	void DieInRun(int coins = 5000, int history = 0, int dash = 0, int relay = 0)

@@ -9,7 +9,6 @@ public class RoleTests : GameTest
 	const string Strip = "MainDialog/RoleChioces/Scrollview/Role/";
 	const string Next = "MainDialog/RoleLvUp/Right/Next/";
 
-	public RoleTests() { CommonAtLaunch.Restore(); }
 
 	/// <summary>Launches a player who finished the guide with these coins, liking and metres, and opens the role strip.</summary>
 	void OpenStrip(int coins = 1000, int liking = 1000, int meters = 0)

@@ -6,8 +6,6 @@ using Xunit;
 /// <summary>The run: its start, the controls, pickups and hazards, pause; then the rules they rest on.</summary>
 public class RunTests : GameTest
 {
-	public RunTests() { CommonAtLaunch.Restore(); }
-
 	/// <summary>Title, NormalMode, Go as a player who finished the guide, with these opening dances and
 	/// shields bought, until the controls are up.</summary>
 	void StartRun(bool stillRoad = false, int dances = 0, int shields = 0)

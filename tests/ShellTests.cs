@@ -11,7 +11,6 @@ public class ShellTests : GameTest
 {
 	const string Shell = "ButtonCt/ShellLayer/";
 
-	public ShellTests() { CommonAtLaunch.Restore(); }
 
 	/// <summary>Title, NormalMode, Go, as a player who has finished the guide, until the run is on.</summary>
 	void StartRun()
