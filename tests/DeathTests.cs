@@ -14,30 +14,12 @@ public class DeathTests : GameTest
 	void DieInRun(int coins = 5000, int history = 0, int dash = 0, int relay = 0)
 	{
 		Launch();
-		Common.basePlayerData.IsHelp = 1;
-		Common.basePlayerData.HelpStep = 25;
 		Common.basePlayerData.CoinsCount = coins;
 		Common.basePlayerData.History = history;
 		Common.propsData[5].Count = dash;
 		Common.propsData[6].Count = relay;
-		Host.Tap("Begin");
-		Host.Wait(1);
-		Host.Tap("NormalMode");
-		Host.Wait(1);
-		Host.Tap("Go");
+		GoAfterTheGuide();
 		Until(() => Common.playerState == Common.PlayerState.Death);
-	}
-
-	static void Until(Func<bool> done, float seconds = 60)
-	{
-		for (int i = 0; i < seconds * 30 && !done(); i++)
-			Host.Step();
-		Assert.True(done(), "still waiting after " + seconds + " s");
-	}
-
-	static string Shown(string path)
-	{
-		return Find(path).GetComponent<Text>().text;
 	}
 
 	static string Saved(string key)
@@ -61,7 +43,7 @@ public class DeathTests : GameTest
 		DieInRun(dash: 1);
 		PlayerControl player = Find("Player").GetComponent<PlayerControl>();
 		Assert.Equal(Common.DeathState.begin, Common.deathState);
-		Assert.Equal("死亡冲刺", Shown("ButtonCt/Control/Tips/Text"));
+		Assert.Equal("死亡冲刺", Text("ButtonCt/Control/Tips/Text"));
 
 		Until(() => Common.deathState != Common.DeathState.begin);
 		Assert.True(player.drivingMeter >= 100);
@@ -97,7 +79,7 @@ public class DeathTests : GameTest
 	public void ReviveTakesAGrowingPriceAndRefusesWhenCoinsAreShort()
 	{
 		DieInRun(coins: 5000);
-		Assert.Equal("2000", Shown("ButtonCt/DeathMenu/GameObject/Price"));
+		Assert.Equal("2000", Text("ButtonCt/DeathMenu/GameObject/Price"));
 		Host.Tap("ButtonCt/DeathMenu/Resurgence");
 		Assert.Equal(3000, Common.basePlayerData.CoinsCount);
 		Assert.Equal("diaosi,1,3000,", Saved("diaosi").Substring(0, 14));
@@ -106,9 +88,9 @@ public class DeathTests : GameTest
 		Until(() => Common.playerState == Common.PlayerState.Driving, 1);
 
 		Until(() => Find("ButtonCt/DeathMenu") != null);
-		Assert.Equal("4000", Shown("ButtonCt/DeathMenu/GameObject/Price"));
+		Assert.Equal("4000", Text("ButtonCt/DeathMenu/GameObject/Price"));
 		Host.Tap("ButtonCt/DeathMenu/Resurgence");
-		Assert.Equal("金币不足", Shown("ButtonCt/DeathMenu/BayWindow/Text"));
+		Assert.Equal("金币不足", Text("ButtonCt/DeathMenu/BayWindow/Text"));
 		Assert.Equal(3000, Common.basePlayerData.CoinsCount);
 		Assert.NotNull(Find("ButtonCt/DeathMenu"));
 	}
@@ -117,7 +99,7 @@ public class DeathTests : GameTest
 	public void RematchAddsTheRunToThePlayerAndShowsTheResults()
 	{
 		DieInRun(coins: 5000, history: 0);
-		int meters = int.Parse(Shown("ButtonCt/Control/Up/meter/Text"));
+		int meters = int.Parse(Text("ButtonCt/Control/Up/meter/Text"));
 		int gameCoins = Rematch();
 		int coins = Mathf.RoundToInt(gameCoins * 0.2f);
 		Assert.Equal(5000 + coins, Common.basePlayerData.CoinsCount);
@@ -125,13 +107,13 @@ public class DeathTests : GameTest
 		Assert.Equal(meters, Common.basePlayerData.History);
 		Assert.Equal(Common.basePlayerData.ToString(), Saved("diaosi"));
 
-		Assert.Equal(meters.ToString(), Shown("ButtonCt/JieSuanDialog/Left/Text/Count"));
-		Assert.Equal("才跑这么一点 女神都看不见你了", Shown("ButtonCt/JieSuanDialog/Left/Text"));
-		Assert.StartsWith("小贴士", Shown("ButtonCt/JieSuanDialog/Left/Tips/Text"));
-		Assert.Equal(coins.ToString(), Shown("ButtonCt/JieSuanDialog/Left/GetCoin/Count"));
-		Assert.Equal("0", Shown("ButtonCt/JieSuanDialog/Left/GetLiking/Count"));
+		Assert.Equal(meters.ToString(), Text("ButtonCt/JieSuanDialog/Left/Text/Count"));
+		Assert.Equal("才跑这么一点 女神都看不见你了", Text("ButtonCt/JieSuanDialog/Left/Text"));
+		Assert.StartsWith("小贴士", Text("ButtonCt/JieSuanDialog/Left/Tips/Text"));
+		Assert.Equal(coins.ToString(), Text("ButtonCt/JieSuanDialog/Left/GetCoin/Count"));
+		Assert.Equal("0", Text("ButtonCt/JieSuanDialog/Left/GetLiking/Count"));
 		Assert.NotNull(Find("ButtonCt/JieSuanDialog/Left/HistroyTag"));
-		Assert.Equal(meters.ToString(), Shown("ButtonCt/JieSuanDialog/Left/HistroyTxt/Meters"));
+		Assert.Equal(meters.ToString(), Text("ButtonCt/JieSuanDialog/Left/HistroyTxt/Meters"));
 		Assert.Equal(Common.GameState.Over, Common.gameState);
 	}
 
@@ -167,8 +149,8 @@ public class DeathTests : GameTest
 		Host.Tap("ButtonCt/JieSuanDialog/Left/GoMainMenu");
 		Host.Wait(3);
 		Assert.Equal("MainMenu", Host.CurrentScene);
-		Assert.Equal((5000 + Mathf.RoundToInt(gameCoins * 0.2f)).ToString(), Shown("MainDialog/Top/Gold/Count"));
-		Assert.Equal("100", Shown("MainDialog/Top/Liking/Count"));
+		Assert.Equal((5000 + Mathf.RoundToInt(gameCoins * 0.2f)).ToString(), Text("MainDialog/Top/Gold/Count"));
+		Assert.Equal("100", Text("MainDialog/Top/Liking/Count"));
 		Assert.NotNull(Find("MainDialog/SCMenu"));
 	}
 
@@ -179,12 +161,12 @@ public class DeathTests : GameTest
 	public void TheRecordIsKeptOnlyWhenTheRunBeatsIt(int historyOffset, bool record)
 	{
 		DieInRun();
-		int meters = int.Parse(Shown("ButtonCt/Control/Up/meter/Text"));
+		int meters = int.Parse(Text("ButtonCt/Control/Up/meter/Text"));
 		Common.basePlayerData.History = meters + historyOffset;
 		Rematch();
 		Assert.Equal(record ? meters : meters + historyOffset, Common.basePlayerData.History);
 		Assert.Equal(record, Find("ButtonCt/JieSuanDialog/Left/HistroyTag") != null);
-		Assert.Equal((record ? meters : meters + historyOffset).ToString(), Shown("ButtonCt/JieSuanDialog/Left/HistroyTxt/Meters"));
+		Assert.Equal((record ? meters : meters + historyOffset).ToString(), Text("ButtonCt/JieSuanDialog/Left/HistroyTxt/Meters"));
 	}
 
 	[Theory]

@@ -30,9 +30,33 @@ public abstract class GameTest : IDisposable
 		Host.Wait(2);
 	}
 
+	/// <summary>Title, NormalMode, Go, as a player who has finished the guide.</summary>
+	protected static void GoAfterTheGuide()
+	{
+		Common.basePlayerData.IsHelp = 1;
+		Common.basePlayerData.HelpStep = 24;
+		Host.Tap("Begin");
+		Host.Wait(1);
+		Host.Tap("NormalMode");
+		Host.Wait(1);
+		Host.Tap("Go");
+	}
+
+	protected static void Until(Func<bool> done, float seconds = 60)
+	{
+		for (int i = 0; i < seconds * 30 && !done(); i++)
+			Host.Step();
+		Xunit.Assert.True(done(), "still waiting after " + seconds + " s");
+	}
+
 	protected static GameObject Find(string path)
 	{
 		return GameObject.Find(path);
+	}
+
+	protected static string Text(string path)
+	{
+		return Find(path).GetComponent<UnityEngine.UI.Text>().text;
 	}
 
 	public void Dispose()

@@ -35,7 +35,6 @@ public class GuideTests : GameTest
 		}
 	}
 
-	static string Text(string path) { return Find(path).GetComponent<Text>().text; }
 	static string Saved(int field) { return PlayerPrefs.GetString(Common.playerName).Split(',')[field]; }
 
 	/// <summary>Starts again on the saved prefs, as a player who closed the app.</summary>

@@ -26,7 +26,6 @@ public class MenuTests : GameTest
 		Host.Step();
 	}
 
-	static string Text(string path) { return Find(path).GetComponent<Text>().text; }
 	static string Saved(int field) { return PlayerPrefs.GetString(Common.playerName).Split(',')[field]; }
 	static bool Shows(string text) { return Host.Show("MainDialog").Contains("\"" + text + "\""); }
 

@@ -24,7 +24,6 @@ public class RoleTests : GameTest
 		Host.Step();
 	}
 
-	static string Text(string path) { return Find(path).GetComponent<Text>().text; }
 	static bool Shows(string text) { return Host.Show("MainDialog").Contains("\"" + text + "\""); }
 	static string[] SavedRole(string name) { return PlayerPrefs.GetString(name + "And" + Common.playerName).Split(','); }
 

@@ -13,13 +13,7 @@ public class RunTests : GameTest
 		Launch();
 		Common.propsData[1].Count = dances;
 		Common.propsData[2].Count = shields;
-		Common.basePlayerData.IsHelp = 1;
-		Common.basePlayerData.HelpStep = 25;
-		Host.Tap("Begin");
-		Host.Wait(1);
-		Host.Tap("NormalMode");
-		Host.Wait(1);
-		Host.Tap("Go");
+		GoAfterTheGuide();
 		Until(() => Find("ButtonCt/Control") != null);
 		Host.Step();
 		// A still road brings nothing to the role but what a test puts in front of it.
@@ -27,19 +21,7 @@ public class RunTests : GameTest
 			Common.floorMoveSpeed = 0;
 	}
 
-	static void Until(Func<bool> done, float seconds = 30)
-	{
-		for (int i = 0; i < seconds * 30 && !done(); i++)
-			Host.Step();
-		Assert.True(done(), "still waiting after " + seconds + " s");
-	}
-
 	static PlayerControl Player { get { return Find("Player").GetComponent<PlayerControl>(); } }
-
-	static string Shown(string path)
-	{
-		return Find(path).GetComponent<Text>().text;
-	}
 
 	/// <summary>A road item from the pool, on the newest floor tile, ahead of the role by that many world
 	/// units, at that height on the floor.</summary>
@@ -86,7 +68,7 @@ public class RunTests : GameTest
 		Assert.Equal(2560, floor.GetChild(2).localPosition.x);
 		Until(() => floor.childCount == 2);
 		Assert.Equal(1280, floor.GetChild(0).localPosition.x);
-		Assert.True(int.Parse(Shown("ButtonCt/Control/Up/meter/Text")) > 5);
+		Assert.True(int.Parse(Text("ButtonCt/Control/Up/meter/Text")) > 5);
 	}
 
 	[Fact]
@@ -126,22 +108,22 @@ public class RunTests : GameTest
 	{
 		StartRun(stillRoad: true);
 		Place("coins");
-		Assert.Equal("0", Shown("ButtonCt/Control/Up/cc/Text"));
+		Assert.Equal("0", Text("ButtonCt/Control/Up/cc/Text"));
 		Place("ZuanShi");
-		Assert.Equal("2", Shown("ButtonCt/Control/Up/cc/Text"));
+		Assert.Equal("2", Text("ButtonCt/Control/Up/cc/Text"));
 		// A heart flies in as GoldThrow throws it, under CollisionGO.
 		GameObject heart = Find("ObjectPool").GetComponent<ObjectPool>().GetObjectForType("RedLips", false);
 		heart.transform.SetParent(Find("CollisionGO").transform);
 		heart.transform.position = Player.transform.position;
 		Host.Step();
-		Assert.Equal("1/30", Shown("ButtonCt/Control/Up/GoodImpression/GITXT"));
+		Assert.Equal("1/30", Text("ButtonCt/Control/Up/GoodImpression/GITXT"));
 		Place("Props_Magnet", 0, -60);
 		Assert.True(Common.isMagnet);
 		Assert.NotNull(Find("Effects/Magnet"));
 
 		Place("LuZhang", 0, -120);
 		Assert.Equal(Common.PlayerState.Death, Common.playerState);
-		Assert.Equal("2000", Shown("ButtonCt/DeathMenu/GameObject/Price"));
+		Assert.Equal("2000", Text("ButtonCt/DeathMenu/GameObject/Price"));
 	}
 
 	[Fact]
@@ -256,13 +238,13 @@ public class RunTests : GameTest
 		Place("YinBi");
 		Place("coins");
 		Place("ZuanShi");
-		Assert.Equal("2", Shown("ButtonCt/Control/Up/cc/Text"));
+		Assert.Equal("2", Text("ButtonCt/Control/Up/cc/Text"));
 		Assert.Empty(Find("CollisionGO").GetComponentsInChildren<GoldnThrow>());
 
 		for (int i = 0; i < 3; i++)
 			Place("ZuanShi");
 		Place("coins");
-		Assert.Equal("7", Shown("ButtonCt/Control/Up/cc/Text"));
+		Assert.Equal("7", Text("ButtonCt/Control/Up/cc/Text"));
 		GoldnThrow heart = Find("CollisionGO").GetComponentInChildren<GoldnThrow>();
 		Assert.True(heart.CompareTag("redLips"));
 	}

@@ -16,13 +16,7 @@ public class ShellTests : GameTest
 	void StartRun()
 	{
 		Launch();
-		Common.basePlayerData.IsHelp = 1;
-		Common.basePlayerData.HelpStep = 24;
-		Host.Tap("Begin");
-		Host.Wait(1);
-		Host.Tap("NormalMode");
-		Host.Wait(1);
-		Host.Tap("Go");
+		GoAfterTheGuide();
 		Host.Wait(3);
 		Assert.Equal(Common.GameState.Run, Common.gameState);
 	}
@@ -50,11 +44,6 @@ public class ShellTests : GameTest
 		Assert.Null(Find(Shell.TrimEnd('/')));
 		Assert.Equal("0/40", Text("ButtonCt/Control/Up/GoodImpression/GITXT"));
 		Assert.NotEqual(Common.BackgroundName.City, Common.backgroundName);
-	}
-
-	static string Text(string path)
-	{
-		return Find(path).GetComponent<Text>().text;
 	}
 
 	/// <summary>Steps until the clock stands on a whole second (half a second after its text turns) and returns it.</summary>
