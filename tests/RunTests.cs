@@ -58,6 +58,11 @@ public class RunTests : GameTest
 		// An owned opening dance is offered as the run starts.
 		Assert.NotNull(Find("ButtonCt/Control/BeginShow/Dance"));
 		Assert.True(Common.isShop_Dance);
+		// The role runs at time scale 2; the launch and the scene reached analytics and the ad SDK.
+		Assert.Equal("paobu", player.sa.state.Tracks[0].Animation);
+		Assert.Equal(2f, player.sa.timeScale);
+		Assert.Contains("OnStart YOUR_TALKINGDATA_APP_ID 移动mm", TalkingDataGA.Records);
+		Assert.Equal("initialised:YOUR_MOGO_APP_ID", AndroidJavaObject.InterstitialState);
 		// The two first tiles hold road.txt's first tiles of the first road.
 		Transform floor = Find("Floor").transform;
 		Assert.Equal(Common.roadData[0].RoadInfo[1].Split('#').Length - 1, floor.GetChild(1).childCount);
