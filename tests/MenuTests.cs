@@ -201,6 +201,11 @@ public class MenuTests : GameTest
 		Host.Tap("MainDialog/SCMenu/Right/HeavyMode");
 		Assert.NotNull(Find("MainDialog/SCMenu/Right/Go"));
 		Assert.Equal(1, Common.playMode);
+		Host.Tap("MainDialog/SCMenu/Right/Go");
+		Host.Wait(4);
+		Assert.Equal("MainGame", Host.CurrentScene);
+		Assert.Empty(Host.Errors);
+		Assert.NotEqual("0", Text("ButtonCt/Control/Up/cc/Text"));
 	}
 
 	[Fact]
