@@ -72,6 +72,7 @@ public static partial class Scenes
 		Make("Text", bayWindow).AddComponent<Text>();
 		GameObject newbieGuide = Host.NewPrefab("NewbieGuide");
 		newbieGuide.AddComponent<NewbieGuideCtrl>();
+		Host.MarkCover(newbieGuide);
 		GameObject secretsHeart = Host.NewPrefab("SecretsHeart");
 		secretsHeart.AddComponent<SecretsHeartCtrl>();
 		menuPoolPrefabs = new GameObject[] { bayWindow, newbieGuide, secretsHeart };

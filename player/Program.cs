@@ -44,14 +44,20 @@ public static class Program
 	{
 		switch (command)
 		{
-			case "tap": Host.Tap(argument); break;
-			case "down": Host.Down(argument); break;
-			case "up": Host.Up(argument); break;
+			case "tap": Covered(Host.Tap(argument)); break;
+			case "down": Covered(Host.Down(argument)); break;
+			case "up": Covered(Host.Up(argument)); break;
 			case "wait": Host.Wait(float.Parse(argument, System.Globalization.CultureInfo.InvariantCulture)); break;
 			case "key": Host.Key(argument); break;
 			case "pause": Host.Pause(); break;
 			case "show": Console.Write(Host.Show(argument)); break;
 			default: Console.WriteLine("! unknown command: " + command); break;
 		}
+	}
+
+	static void Covered(GameObject cover)
+	{
+		if (cover != null)
+			Console.WriteLine("! covered by " + cover.transform.parent.name + "/" + cover.name + ": the tap reaches nothing");
 	}
 }

@@ -66,7 +66,7 @@ namespace UnityEngine
 	public sealed class GameObject : Object
 	{
 		internal readonly List<Component> components = new List<Component>();
-		internal bool prefab, active = true;
+		internal bool prefab, active = true, covers;
 		public string tag = "Untagged";
 		public Transform transform { get; private set; }
 

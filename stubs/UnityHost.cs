@@ -6,6 +6,7 @@
 // Update; each frame FixedUpdate, the 2D overlap step, Update, coroutines, LateUpdate, end-of-frame
 // coroutines, then Destroy and scene switches. A script's exception is printed and kept in Errors, and
 // the loop goes on, as Unity logs it. Left out: rendering, script execution order settings, time scale.
+// A tap, press or release on an object drawn before an active cover (MarkCover) of its root reaches nothing.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -68,15 +69,21 @@ namespace UnityEngine
 		public static void Step(int frames = 1) { for (int i = 0; i < frames; i++) Frame(); }
 		public static void Wait(float seconds) { Step((int)Math.Ceiling(seconds / FrameTime - 0.001)); }
 
-		/// <summary>Pointer down on one frame, then pointer up and click on the next.</summary>
-		public static void Tap(string path)
+		/// <summary>Marks a prefab that covers its whole parent and takes the taps (a stretched raycast target).</summary>
+		public static void MarkCover(GameObject prefab) { prefab.covers = true; }
+
+		/// <summary>Pointer down on one frame, then pointer up and click on the next. A tap on an object drawn
+		/// before an active cover of its root reaches nothing and returns that cover.</summary>
+		public static GameObject Tap(string path)
 		{
-			GameObject g = Target(path);
+			GameObject g = Target(path), cover = CoverOver(g);
+			if (cover != null) return cover;
 			Press(g, true, false, false);
 			Press(g, false, true, true);
+			return null;
 		}
-		public static void Down(string path) { Press(Target(path), true, false, false); }
-		public static void Up(string path) { Press(Target(path), false, true, false); }
+		public static GameObject Down(string path) { return Press(Target(path), true, false, false); }
+		public static GameObject Up(string path) { return Press(Target(path), false, true, false); }
 
 		public static void Key(string name)
 		{
@@ -167,12 +174,31 @@ namespace UnityEngine
 			}
 		}
 
-		static void Press(GameObject g, bool down, bool up, bool click)
+		static GameObject Press(GameObject g, bool down, bool up, bool click)
 		{
+			GameObject cover = CoverOver(g);
+			if (cover != null) return cover;
 			pressed = g; pressDown = down; pressUp = up; pressClick = click;
 			Input.down = down; Input.up = up; Input.pointed = g;
 			Input.mousePosition = g.transform.position;
 			Frame();
+			return null;
+		}
+
+		/// <summary>UI draw order: the hierarchy's order, parents before children, later siblings on top.</summary>
+		static GameObject CoverOver(GameObject g)
+		{
+			Transform root = g.transform;
+			while (root.parent != null) root = root.parent;
+			List<GameObject> drawn = new List<GameObject>();
+			Drawn(root.gameObject, drawn);
+			return drawn.Skip(drawn.IndexOf(g) + 1).FirstOrDefault(c => c.covers);
+		}
+		static void Drawn(GameObject g, List<GameObject> drawn)
+		{
+			if (!g.active) return;
+			drawn.Add(g);
+			foreach (Transform t in g.transform.children) Drawn(t.gameObject, drawn);
 		}
 
 		static GameObject Target(string path)
@@ -449,7 +475,7 @@ namespace UnityEngine
 		}
 		static GameObject CloneTree(GameObject s, Transform parent, Dictionary<Object, Object> map)
 		{
-			GameObject g = new GameObject(s.name) { tag = s.tag, active = s.active };
+			GameObject g = new GameObject(s.name) { tag = s.tag, active = s.active, covers = s.covers };
 			RectTransform from = (RectTransform)s.transform, to = (RectTransform)g.transform;
 			to.localPosition = from.localPosition; to.localScale = from.localScale; to.localRotation = from.localRotation; to.sizeDelta = from.sizeDelta;
 			if (parent != null) { to.parentT = parent; parent.children.Add(to); }

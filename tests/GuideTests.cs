@@ -84,6 +84,11 @@ public class GuideTests : GameTest
 		Run("tap MainDialog/MainMenu/Begin; wait 1");
 		Assert.Equal("买一个神秘礼盒试试手气", Text("MainDialog/NewbieGuide/ForcedClicks/Duibai"));
 		Assert.NotNull(Find("MainDialog/BuyBG"));
+		// A button drawn under the overlay takes no tap.
+		string screen = Host.Show("MainDialog");
+		Host.Tap("MainDialog/SCMenu/Left/Role");
+		Assert.Equal(13, Common.helpStep);
+		Assert.Equal(screen, Host.Show("MainDialog"));
 		Assert.Empty(Host.Errors);
 	}
 
