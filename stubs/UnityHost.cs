@@ -76,11 +76,9 @@ namespace UnityEngine
 		/// before an active cover of its root reaches nothing and returns that cover.</summary>
 		public static GameObject Tap(string path)
 		{
-			GameObject g = Target(path), cover = CoverOver(g);
-			if (cover != null) return cover;
-			Press(g, true, false, false);
-			Press(g, false, true, true);
-			return null;
+			GameObject g = Target(path), cover = Press(g, true, false, false);
+			if (cover == null) Press(g, false, true, true);
+			return cover;
 		}
 		public static GameObject Down(string path) { return Press(Target(path), true, false, false); }
 		public static GameObject Up(string path) { return Press(Target(path), false, true, false); }
