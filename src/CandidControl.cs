@@ -72,6 +72,9 @@ public class CandidControl : MonoBehaviour {
         // (emenyCTmax-1)/10 seconds, e.g. 5 and 15 give 0.5 to 1.4 s.
         emenyCtLimt = float.Parse(ran.Next(Common.emenyCTmin,Common.emenyCTmax).ToString()) / 10f;
         redLight = redLight != null ? redLight : transform.FindChild("RedLight").GetComponent<RawImage>();
+        // A flash cut short when the object was deactivated is closed here.
+        redLight.gameObject.SetActive(false);
+        redFlags = true;
         gameTime = Common.candidGameTime;
         // isOver is never cleared here, so the end block in Update depends on deactivating this
         // object to run only once.
@@ -280,6 +283,8 @@ public class CandidControl : MonoBehaviour {
         {
             redFlags = false;
             redLight.gameObject.SetActive(true);
+            // The last fade left the light transparent; it shows opaque again before it fades.
+            redLight.CrossFadeColor(Color.white, 0, true, true);
             redLight.CrossFadeColor(colorEnd, 0.5f, true, true);
             StartCoroutine(RedAnimTime());
         }

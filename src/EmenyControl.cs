@@ -38,10 +38,9 @@ public class EmenyControl : MonoBehaviour
     public void init()
     {
         player = player != null ? player : transform.parent.FindChild("Player");
-        // Speed is worked out from a single frame's deltaTime, so the real travel time changes
-        // with the frame rate at spawn. Example: 560 units over 2 s at 0.02 s per frame gives 5.6
-        // per frame.
-        speed = (transform.localPosition.x - player.localPosition.x) / moveTime * Time.deltaTime;
+        // Speed is in units per second; Update scales it by the frame time. Example: 560 units
+        // over 2 s gives 280 per second.
+        speed = (transform.localPosition.x - player.localPosition.x) / moveTime;
         cc = cc != null ? cc : transform.parent.GetComponent<CandidControl>();
         isInit = true;
     }

@@ -32,8 +32,8 @@ public class FloorMove : MonoBehaviour {
             {
                 // Both meter counters scale by 10/18, so a speed of 18 adds 10 meters per second.
                 bonuceM += (Common.floorMoveSpeed + Common.SpeedUpgrade) * Time.deltaTime * 10 / 18;
-                transform.position -= new Vector3((Common.floorMoveSpeed+Common.SpeedUpgrade) * Time.smoothDeltaTime, 0, 0);
-                mMeter += (Common.floorMoveSpeed + Common.SpeedUpgrade) * Time.smoothDeltaTime * 10 / 18;
+                transform.position -= new Vector3((Common.floorMoveSpeed+Common.SpeedUpgrade) * Time.deltaTime, 0, 0);
+                mMeter += (Common.floorMoveSpeed + Common.SpeedUpgrade) * Time.deltaTime * 10 / 18;
 
                 // The speed rises only below 11; each step adds 100 meters to the next threshold,
                 // so step intervals grow longer.
@@ -233,9 +233,9 @@ public class FloorMove : MonoBehaviour {
         }
 
         Common.roadInfoIndex++;
-        // This bound always reads roadData even in playMode 2, where entries come from
-        // newRoadData; after the last road, it keeps replaying the final road.
-        if (Common.roadInfoIndex >= Common.roadData[Common.roadIndex].RoadInfo.Count)
+        // The bound is the road that Create reads: newRoadData in playMode 2, else roadData; after
+        // the last road, it keeps replaying the final road.
+        if (Common.roadInfoIndex >= (Common.playMode == 2 ? Common.newRoadData : Common.roadData[Common.roadIndex]).RoadInfo.Count)
         {
             if (Common.roadIndex < Common.roadData.Count-1)
             {

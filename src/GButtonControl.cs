@@ -569,7 +569,7 @@ public class GButtonControl : MonoBehaviour
 
                         player.bgMusic.clip = player.danceMusic;
                         player.bgMusic.Stop();
-                        cf.AudioPlay(player.bgMusic, "Sound");
+                        cf.AudioPlay(player.bgMusic, "Music");
                         player.SpeedReset();
                         player.danceTime = 0;
                         player.PlayerAnimation("huabu");
@@ -613,7 +613,7 @@ public class GButtonControl : MonoBehaviour
                 {
                     player.bgMusic.clip = player.danceMusic;
                     player.bgMusic.Stop();
-                    cf.AudioPlay(player.bgMusic, "Sound");
+                    cf.AudioPlay(player.bgMusic, "Music");
                     player.SpeedReset();
                     isBeginShow = false;
                     begin_Dance.gameObject.SetActive(false);
@@ -1226,8 +1226,10 @@ public class GButtonControl : MonoBehaviour
             }
         }
 
-        // Adds one pooled icon per rose slot; calling this again, as the relay does, parents
-        // further icons under the same node without removing the earlier ones.
+        // Adds one pooled icon per rose slot; calling this again, as the relay does, first sends
+        // the earlier icons back to the pool.
+        for (int i = rose.childCount - 1; i >= 0; i--)
+            op.AddPoolObject(rose.GetChild(i).gameObject);
         for (int i = 0; i < Common.HaveRoleData[index].RoseLimit; i++)
         {
             GameObject go = op.GetObjectForType("RoseIcon", false);
@@ -1249,7 +1251,7 @@ public class GButtonControl : MonoBehaviour
         player.GetComponent<MeshRenderer>().sortingOrder = 0;
         player.bgMusic.clip = player.drivingMusic;
         player.bgMusic.Stop();
-        cf.AudioPlay(player.bgMusic, "Sound");
+        cf.AudioPlay(player.bgMusic, "Music");
         deathDialog.gameObject.SetActive(false);
         player.GetComponent<RectTransform>().anchoredPosition3D = new Vector3(276, player.floorPoint, player.transform.localPosition.z);
         background.localPosition = new Vector3(background.transform.localPosition.x, 0, background.localPosition.z);
@@ -1281,7 +1283,7 @@ public class GButtonControl : MonoBehaviour
         RoleSayPlay(1);
         player.bgMusic.clip = player.drivingMusic;
         player.bgMusic.Stop();
-        cf.AudioPlay(player.bgMusic, "Sound");
+        cf.AudioPlay(player.bgMusic, "Music");
         player.SpeedReset();
         if (Common.playerState == Common.PlayerState.Decline)
         {

@@ -12,6 +12,9 @@ public class GameInit : MonoBehaviour {
 	public bool gameReset = true;
 	// Use this for initialization
 	void Start () {
+		// The tables and the saved records write numbers with '.' decimals between ',' fields,
+		// whatever the device's culture.
+		System.Threading.Thread.CurrentThread.CurrentCulture = System.Globalization.CultureInfo.InvariantCulture;
 		if (Common.isFirstLoad && !Common.roadSet) {
 			Init ();
 		}
@@ -101,8 +104,8 @@ public class GameInit : MonoBehaviour {
 		// nothing.
 		for (int i = 0; i < Array.Length; i++) {
 			PropsData pd = new PropsData ();
-			// Same key pattern as GetPropDataFirst. GetShellData builds its keys the same way, so
-			// a prop and a shell row that share a name share one pref.
+			// Same key pattern as GetPropDataFirst. GetShellData keys its flags with "And Shell", so
+			// a shell row never shares a prop's pref.
 			string pfName = Common.playerName + "And Props" + GetDataByRowAndCol (i + 1, 1);
 			if (PlayerPrefs.HasKey (pfName)) {
 				string stringData = PlayerPrefs.GetString (pfName);
@@ -245,7 +248,7 @@ public class GameInit : MonoBehaviour {
 					int.Parse (GetDataByRowAndCol (row + 1, 6)),
 					int.Parse (GetDataByRowAndCol (row + 1, 7)));
 				Common.shellData.Add (sd);
-				string pfName = Common.playerName + "And Props" + GetDataByRowAndCol (row + 1, 1);
+				string pfName = Common.playerName + "And Shell" + GetDataByRowAndCol (row + 1, 1);
 				// shellIsFirst lines up index for index with shellData. A missing flag is written
 				// as 0.
 				if (PlayerPrefs.HasKey (pfName)) {

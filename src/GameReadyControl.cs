@@ -228,7 +228,7 @@ public class GameReadyControl : MonoBehaviour
         }
         else
         {
-            moon.gameObject.SetActive(false);
+            moon.gameObject.SetActive(true);
         }
 
         return backGround;
@@ -239,6 +239,7 @@ public class GameReadyControl : MonoBehaviour
         fps += Time.deltaTime;
         if (fps > 0.1f)
         {
+            fps = 0f;
             current++; 
            
             if (current >= mSp.Length)

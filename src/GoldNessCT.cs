@@ -93,10 +93,11 @@ public class GoldNessCT : MonoBehaviour
         {
             throwTime += Time.deltaTime;
             ArrayAnim();
-            // Throws only while the last arm sprite is shown and more than 0.08 s has passed since
-            // the last throw. Clearing isShow lets the exit branch run later.
-            if (armImage.sprite == armAnimTD[armAnimTD.Length-1] && throwTime > 0.08f)
+            // Throws once per arm cycle, while the last arm sprite is shown and more than 0.08 s
+            // has passed since the last throw. Clearing isShow lets the exit branch run later.
+            if (armImage.sprite == armAnimTD[armAnimTD.Length-1] && throwTime > 0.08f && isThrow)
             {
+                isThrow = false;
                 isShow = false;
                 throwTime = 0f;
                 GameObject rl = objectpool.GetObjectForType("RedLips", false);

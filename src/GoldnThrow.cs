@@ -110,7 +110,7 @@ public class GoldnThrow : MonoBehaviour
                 }
                 else
                 {
-                    if (goldSpeedY < -1f)
+                    if (goldSpeedY > -1f)
                     {
                         goldSpeedY -= goldSpeedOffset;
                     }

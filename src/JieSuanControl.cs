@@ -129,6 +129,7 @@ public class JieSuanControl : MonoBehaviour
         }
         if (go == share.gameObject)
         {
+            Destroy(sharePic.texture);
             sharePic.texture = ScreenShots();
 
             StartCoroutine(ShareUIInit());
@@ -229,7 +230,6 @@ public class JieSuanControl : MonoBehaviour
         Hashtable shareparams = new Hashtable();
         shareparams["content"] = string.Empty;
 
-        Application.CaptureScreenshot("screen.png");
         shareparams["image"] = Application.persistentDataPath + "/screen.png";
 
         shareparams["title"] = string.Empty;
@@ -291,13 +291,15 @@ public class JieSuanControl : MonoBehaviour
 
     /// <summary>
     /// Hides the buttons and role picture so they are not captured. The texture is returned blank
-    /// and TakePhotos fills it at the end of the frame.
+    /// and TakePhotos fills it at the end of the frame; the file that the share sends is written
+    /// from the same frame.
     /// </summary>
     Texture2D ScreenShots()
     {
         share.gameObject.SetActive(false);
         goMainMenu.gameObject.SetActive(false);
         rightRole.gameObject.SetActive(false);
+        Application.CaptureScreenshot("screen.png");
 
 
         int width = Screen.width;

@@ -210,7 +210,7 @@ public class NewbieGuideCtrl : MonoBehaviour
             }
             sayFps += Time.deltaTime;
             // Typing adds one character every 0.2 s, so a 10-character line takes 2 s.
-            if (sayFps >= 0.2f)
+            if (sayFps >= 0.2f && !isSayOver)
             {
                 sayFps = 0;
                 sayText.text += sayStr[sayCurrent];

@@ -48,6 +48,7 @@ public class PSControl : MonoBehaviour {
 		differentPoints = 1;
 		for (int i = 0; i < td.Length; i++) {
 
+			syIndex [i] = mzIndex [i];
 			suYan [i] = transform.FindChild ("SuYan/"+i).GetComponent<RawImage> ();
 			meiZhuang [i] = transform.FindChild ("MeiZhuang/"+i).GetComponent<RawImage> ();
 

@@ -633,11 +633,12 @@ public class PlayerControl : MonoBehaviour {
         if (Common.playerState == Common.PlayerState.JumpTwo)
         {
             // The first jump's speed is still in jumpOneSpeed. If the player was already falling
-            // when the second jump started, the background direction is flipped so that it follows
-            // the new rise.
+            // when the second jump started, the background direction is flipped once so that it
+            // follows the new rise.
             if (jumpOneSpeed < 0)
             {
                 backgroundJump = -backgroundJump;
+                jumpOneSpeed = 0;
             }
             // 直接进入 跳跃第一阶段
             if (!jumpflag && jumpTwoSpeed > -15)
@@ -680,6 +681,7 @@ public class PlayerControl : MonoBehaviour {
             if (jumpTwoSpeed < 0)
             {
                 backgroundJump = -backgroundJump;
+                jumpTwoSpeed = 0;
             }
             // 直接进入 跳跃第一阶段
             if (!jumpflag && jumpThreeSpeed > -15)
@@ -1650,7 +1652,7 @@ public class PlayerControl : MonoBehaviour {
             // 关闭特效
             magnetEts.gameObject.SetActive(false);
             hudun.gameObject.SetActive(false);
-            cf.AudioPlay(bgMusic, "Sound");
+            cf.AudioPlay(bgMusic, "Music");
             // 显示特效
             qicheEts.gameObject.SetActive(true);
             // 车票UI

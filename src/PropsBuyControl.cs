@@ -57,8 +57,8 @@ public class PropsBuyControl : MonoBehaviour
             if (Common.propsData[index].PropsID > 100 && Common.propsData[index].PropsID <= 200)
             {
                 
-                // Strict comparison: with exactly the price in coins the purchase is refused.
-                if (Common.basePlayerData.CoinsCount > Common.propsData[index].Price)
+                // With exactly the price in coins the purchase goes through.
+                if (Common.basePlayerData.CoinsCount >= Common.propsData[index].Price)
                 {
                     if (Common.propsData[index].PropsID == 101)
                     {
@@ -184,7 +184,7 @@ public class PropsBuyControl : MonoBehaviour
             }
             else if (Common.propsData[index].PropsID > 200)
             {
-                if (Common.basePlayerData.CoinsCount > Common.propsData[index].Price)
+                if (Common.basePlayerData.CoinsCount >= Common.propsData[index].Price)
                 {
                     // Function is expected as "Liking:n"; a missing or non-integer n throws before
                     // any coins are taken.

@@ -123,6 +123,7 @@ public class RoleChiocesControl : MonoBehaviour {
         
     }
   public void RoleSVInit(){
+      roleCount.text = Common.HaveRoleData.Count.ToString();
       // Destroy takes effect at frame end, so old children still count in childCount while the new
       // ones are added.
       if (roleSV.childCount > 0)

@@ -116,7 +116,7 @@ public class RoleLvUpControl : MonoBehaviour {
             lvLimitTips.gameObject.SetActive(false);
             nextLvText.text = (Common.HaveRoleData[roleIndex].RoleLV + 1).ToString();
             nextDanceTimeTxt.text = "<color=#CD8500>+" + (Common.HaveRoleData[roleIndex].DanceTime + Common.lvUpData.DanceTime).ToString("F2") + "s</color>";
-            nextCBTxt.text = "<color=#CD8500>" + Mathf.RoundToInt((Common.HaveRoleData[roleIndex].GoldBonus + Common.lvUpData.GoldBonus) * 100f).ToString() + "%</color>";
+            nextCBTxt.text = "<color=#CD8500>+" + Mathf.RoundToInt((Common.HaveRoleData[roleIndex].GoldBonus + Common.lvUpData.GoldBonus) * 100f).ToString() + "%</color>";
             nextDrivingTimeTxt.text = "<color=#CD8500>+" + (Common.HaveRoleData[roleIndex].DrivingTime + Common.lvUpData.DrivingTime).ToString("F2") + "S</color>";
             nextMtTxt.text = "<color=#CD8500>+" + (Common.HaveRoleData[roleIndex].MagnetTime + Common.lvUpData.MagnetTime).ToString("F2") + "s</color>";
             // The preview adds one rose when the next level is a multiple of RoseAddLv. For

@@ -37,8 +37,10 @@ public class RoseControl : MonoBehaviour {
 	// Update is called once per frame
 	void Update () 
     {
-        if (target == null)
+        // A target sent back to the pool by another hit is dropped, so this one flies on.
+        if (target == null || !target.gameObject.activeInHierarchy)
         {
+            target = null;
             transform.position += new Vector3(speed * Time.smoothDeltaTime, 0, 0);
         }
         else

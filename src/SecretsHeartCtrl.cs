@@ -18,6 +18,7 @@ public class SecretsHeartCtrl:MonoBehaviour
 	private Color startColor = new Color(1, 1f, 1f, 1);
 	private Color endColor = new Color(1, 1f, 1f, 0);
 	private float duration = 1.0F;
+	private float fadeTime;
 
 	void Awake()
 	{
@@ -36,6 +37,7 @@ public class SecretsHeartCtrl:MonoBehaviour
 		ySpeed = 0.3f;
 		transform.localScale = Vector3.zero;
 		myImage.color = Color.white;
+		fadeTime = 0f;
 	}
 
 	void Start()
@@ -69,9 +71,10 @@ public class SecretsHeartCtrl:MonoBehaviour
 	//变色动画
 	void ColorAnim()
 	{
-		// PingPong runs on the global clock, so the fade starts at whatever phase the clock is in.
+		// The fade runs on the heart's own clock from full scale, so it starts from white.
 		// The heart returns to the pool once alpha drops below 0.1.
-		float t = Mathf.PingPong(Time.time, duration) / duration;
+		fadeTime += Time.deltaTime;
+		float t = Mathf.PingPong(fadeTime, duration) / duration;
 		myImage.color = Color.Lerp(Color.white, endColor, t);
 	}
 }

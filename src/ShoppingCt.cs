@@ -56,6 +56,7 @@ public class ShoppingCt : MonoBehaviour {
 		timeText = timeText != null ? timeText : transform.parent.FindChild ("Time").GetComponent<Text> ();
 		likingText = likingText != null ? likingText : transform.parent.FindChild ("Liking").GetComponent<Text> ();
 		spTime = Common.sp_gameTime;
+		likingCount = 0;
 		ctTime = ran.Next (Common.sp_ctMinTime, Common.sp_ctMaxTime) * 0.1f;
 		goldnessPic = Resources.LoadAll<Texture2D> ("ShellSprite/Shopping/GoldNess");
 		commdityParent = commdityParent != null ? commdityParent : transform.FindChild ("Commdity");

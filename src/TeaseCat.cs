@@ -180,6 +180,8 @@ public class TeaseCat : MonoBehaviour {
 			likingCount = 0;
 		}
 		scratch.gameObject.SetActive (true);
+		// The last fade left the overlay transparent; it shows opaque again before it fades.
+		scratch.GetComponent<RawImage> ().CrossFadeColor (Color.white, 0, true, true);
 		failFlags = false;
 		catFlags = false;
 		// -1 matches neither hand, so button presses do nothing while the scratch shows.

@@ -128,6 +128,8 @@ public class DeathTests : GameTest
 		try
 		{
 			Host.Tap("ButtonCt/JieSuanDialog/ShareBtn");
+			// The picture that the share sends is taken in the frame that hides the buttons.
+			Assert.Contains("[CaptureScreenshot]", console.ToString());
 			Assert.Null(Find("ButtonCt/JieSuanDialog/ShareBtn"));
 			Assert.Null(Find("ButtonCt/JieSuanDialog/Left/GoMainMenu"));
 			Assert.NotNull(Find("ButtonCt/JieSuanDialog/ShareUI/SharePic").GetComponent<RawImage>().texture);

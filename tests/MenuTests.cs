@@ -157,19 +157,19 @@ public class MenuTests : GameTest
 	}
 
 	[Fact]
-	public void PropsAndPacksNeedMoreCoinsThanThePrice()
+	public void PropsAndPacksSellAtExactlyTheirPrice()
 	{
-		Begin(300);
+		Begin(299);
 		Host.Tap(Shop + "ShopCommodity/1/BuyBG");
 		Assert.True(Shows("金币不足"));
 		Assert.Equal(0, Common.propsData[1].Count);
-		Common.basePlayerData.CoinsCount = 301;
+		Common.basePlayerData.CoinsCount = 300;
 		Host.Tap(Shop + "ShopCommodity/1/BuyBG");
-		Assert.Equal(1, Common.basePlayerData.CoinsCount);
+		Assert.Equal(0, Common.basePlayerData.CoinsCount);
 		Common.basePlayerData.CoinsCount = 500;
 		Host.Tap("MainDialog/SCMenu/Right/ScShop");
 		Host.Tap(Shop + "ScShopCommodity/7/BuyBG");
-		Assert.Equal(100, Common.basePlayerData.LikingCount);
+		Assert.Equal(200, Common.basePlayerData.LikingCount);
 	}
 
 	[Fact]

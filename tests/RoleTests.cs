@@ -59,12 +59,15 @@ public class RoleTests : GameTest
 	[Fact]
 	public void BuyingMovesTheRoleToTheOwnedOnes()
 	{
+		// A device whose culture writes decimals with a comma reads and saves the tables as they are.
+		System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
 		OpenStrip(5000);
 		Host.Tap(Strip + "1/BuyBtn");
 		Assert.True(Shows("购买成功"));
 		Assert.Equal("2000", Text("MainDialog/Top/Gold/Count"));
 		Assert.Equal(new[] { 0, 1 }, Common.HaveRoleData.Select(r => r.RoleID));
 		Assert.Equal("1", SavedRole("非主流")[3]);
+		Assert.Equal("0.05", SavedRole("非主流")[12]);
 		Assert.NotNull(Find(Strip + "1/LvUpBtn"));
 		Host.Tap(Strip + "4/BuyBtn");
 		Assert.True(Shows("金币不足"));

@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -99,6 +100,21 @@ public class RunTests : GameTest
 		Assert.False(dog.activeInHierarchy);
 		Assert.Equal(0, Player.roseCount);
 		Assert.Equal(Common.PlayerState.Run, Common.playerState);
+		// Two roses thrown at one dog: once the first sends it back to the pool, the second flies on.
+		dog = Place("Dog", 3, -110);
+		ObjectPool pool = Find("ObjectPool").GetComponent<ObjectPool>();
+		GameObject[] roses = new GameObject[2];
+		for (int i = 0; i < 2; i++)
+		{
+			roses[i] = pool.GetObjectForType("Rose", false);
+			roses[i].transform.SetParent(Player.transform);
+			roses[i].transform.localPosition = new Vector3(150 - 100 * i, 130, 0);
+			roses[i].transform.localScale = Vector3.one;
+		}
+		Until(() => !dog.activeInHierarchy, 5);
+		float x = roses[1].transform.position.x;
+		Host.Wait(1);
+		Assert.True(roses[1].transform.position.x > x);
 
 		Press("Dance");
 		Assert.Equal(Common.PlayerState.Run, Common.playerState);
@@ -281,11 +297,24 @@ public class RunTests : GameTest
 		Assert.Equal(Common.PlayerState.Run, Common.playerState);
 
 		Host.Wait(1);
+		// After a revive (deathState end) the rival joins the drive: one heart an arm cycle (1.5 s).
+		Common.deathState = Common.DeathState.end;
 		Press("Driving");
 		Host.Step();
 		Assert.Equal(Common.PlayerState.Driving, Common.playerState);
 		Assert.Equal(10, Common.SpeedUpgrade);
-		Host.Wait(Common.HaveRoleData[Common.currentIndex].DrivingTime - 0.5f);
+		Transform gameLayer = Find("GameLayer").transform;
+		GoldnThrow[] before = new GoldnThrow[0];
+		int throws = 0;
+		for (int i = 0; i < 45; i++)
+		{
+			Host.Step();
+			GoldnThrow[] now = gameLayer.GetComponentsInChildren<GoldnThrow>().Where(t => t.transform.parent == gameLayer).ToArray();
+			throws += now.Count(t => !before.Contains(t));
+			before = now;
+		}
+		Assert.InRange(throws, 1, 2);
+		Host.Wait(Common.HaveRoleData[Common.currentIndex].DrivingTime - 2f);
 		Assert.Equal(Common.PlayerState.Driving, Common.playerState);
 		Until(() => Common.playerState == Common.PlayerState.Run);
 		Assert.Equal(0, Common.SpeedUpgrade);

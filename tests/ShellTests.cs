@@ -69,9 +69,12 @@ public class ShellTests : GameTest
 		Assert.Null(Find("ButtonCt/Control"));
 		Image mask = Find("ButtonCt/ReadyLayer/BackMask").GetComponent<Image>();
 		Assert.NotNull(Find("ButtonCt/ReadyLayer/Effects"));
+		// The ready state comes after 0.2 s; then the mask steps a sprite every 0.1 s.
+		Sprite[] frames = Resources.LoadAll<Sprite>("Effects/GoShell");
+		Host.Wait(0.4f);
+		Assert.NotSame(frames[frames.Length - 1], mask.sprite);
 
 		Host.Wait(1);
-		Sprite[] frames = Resources.LoadAll<Sprite>("Effects/GoShell");
 		Assert.Same(frames[frames.Length - 1], mask.sprite);
 		Assert.Null(Find("ButtonCt/ReadyLayer"));
 		Assert.Equal(Common.GameState.Shell, Common.gameState);
