@@ -170,7 +170,6 @@ public class PlayerControl : MonoBehaviour {
     // 人物技能提示
     public AudioClip[] roleSaySound;
 
-    private static Dictionary<string, int> ad;
     void Awake()
     {
         Init();
@@ -187,8 +186,8 @@ public class PlayerControl : MonoBehaviour {
         giTxt = giTxt == null ? GoodImpression.transform.parent.FindChild("GITXT").GetComponent<Text>() : giTxt;
         GIReset();
         objectPool = GameObject.Find("ObjectPool").transform.GetComponent<ObjectPool>();
-        background = base.transform.parent;
-        playernode = playernode == null ? base.transform.parent.parent.FindChild("PlayerNode").GetComponent<RectTransform>() : playernode;
+        background = transform.parent;
+        playernode = playernode == null ? transform.parent.parent.FindChild("PlayerNode").GetComponent<RectTransform>() : playernode;
         deathDialog = deathDialog == null ? gbc.transform.parent.FindChild("DeathMenu") : deathDialog;
         FuHuoCount = 0;
         sa = sa == null ? GetComponent<SkeletonAnimation>() : sa;
@@ -1679,7 +1678,7 @@ public class PlayerControl : MonoBehaviour {
     //死亡Dialog展示
     public void DeathDialogShow()
     {
-        base.gameObject.SetActive(false);
+        gameObject.SetActive(false);
         // UI上显示 死亡费用
         deathDialog.FindChild("GameObject/Price").GetComponent<Text>().text = (Common.fuhuoPay * (1 + FuHuoCount)).ToString();
         deathDialog.gameObject.SetActive(true);
