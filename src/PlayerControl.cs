@@ -987,17 +987,17 @@ public class PlayerControl : MonoBehaviour {
         {
             if (Common.gameState == Common.GameState.Run)
             {
-                // playMode 2 ignores roadblocks entirely. Invulnerable states smash them. A shop
+                // NewbieMode ignores roadblocks entirely. Invulnerable states smash them. A shop
                 // shield is used before a picked-up one. Only when neither is present does the hit
                 // kill.
-                if (other.transform.CompareTag("roadblock") && Common.playMode != 2)
+                if (other.transform.CompareTag("roadblock") && Common.playMode != PlayMode.NewbieMode)
                 {
                     if (Common.playerState == Common.PlayerState.Driving || Common.playerState == Common.PlayerState.Dance || Common.playerState == Common.PlayerState.Smoke || Common.deathState == Common.DeathState.begin)
                     {
                         CreateBoomEft(other.transform);
                         other.gameObject.SetActive(false);
                     }
-                    else if (Common.isShop_ChengGuan && Common.playMode != 2)
+                    else if (Common.isShop_ChengGuan && Common.playMode != PlayMode.NewbieMode)
                     {
                         CreateBoomEft(other.transform);
                         other.gameObject.SetActive(false);
@@ -1022,14 +1022,14 @@ public class PlayerControl : MonoBehaviour {
                     }
                 }
 
-                if (other.transform.CompareTag("assailable") && Common.playMode != 2)
+                if (other.transform.CompareTag("assailable") && Common.playMode != PlayMode.NewbieMode)
                 {
                     if (Common.playerState == Common.PlayerState.Driving || Common.playerState == Common.PlayerState.Dance || Common.playerState == Common.PlayerState.Smoke || Common.deathState == Common.DeathState.begin)
                     {
                         CreateBoomEft(other.transform);
                         other.gameObject.SetActive(false);
                     }
-                    else if (Common.isShop_ChengGuan && Common.playMode != 2)
+                    else if (Common.isShop_ChengGuan && Common.playMode != PlayMode.NewbieMode)
                     {
                         CreateBoomEft(other.transform);
                         other.gameObject.SetActive(false);
