@@ -171,7 +171,7 @@ public class Common
 	/// </summary>
 	public static bool isGliding = true;
 	
-	public static int playMode = 0;	
+	public static int playMode = PlayMode.一般模式;	
 	
 	/// <summary>
 	/// 地板移动速度
@@ -279,7 +279,7 @@ public class Common
 	public static Texture2D[] LoadAnimPicture(string path)
     {       
 		
-        Texture2D[] mSprite = (Texture2D[])Resources.LoadAll<Texture2D>(path);
+        Texture2D[] mSprite = Resources.LoadAll<Texture2D>(path);
 		
         return mSprite;
     }
@@ -313,7 +313,7 @@ public class Common
 
 	public static bool isShop_JieLi = false;
 
-	public static int uiIndex = 0;
+	public static int uiIndex = UIIndex.MAINMENU;
 
 	public static ButtonSate buttonSate = ButtonSate.CanUse;
 	
