@@ -271,7 +271,7 @@ public class GameInit : MonoBehaviour {
 		TextAsset textAsset = Resources.Load ("DataCvs/" + fileName, typeof(TextAsset)) as TextAsset;
 		// This result is discarded and has no effect. Blank lines are removed instead by
 		// RemoveEmptyEntries below.
-		textAsset.text.TrimEnd (new char[0]);
+		textAsset.text.TrimEnd ();
 		char[] split = new char[] { '\r', '\n' };
 		string[] lines = textAsset.text.Split (split, System.StringSplitOptions.RemoveEmptyEntries);
 		Array = new string[lines.Length][];
