@@ -91,19 +91,19 @@ public class MainGameInit : MonoBehaviour
 		Common.SpeedUpgrade = 0;
 		// Only floor speed differs by mode (0: 5, 1: 12, 2: 7); any other mode leaves the speeds
 		// as they were.
-		if (Common.playMode == 0)
+		if (Common.playMode == PlayMode.一般模式)
 		{
 			Common.floorMoveSpeed = 5f;
 			Common.middleMoveSpeed = 0.5f;
 			Common.disMoveSpeed = 0.1f;
 		}
-		else if (Common.playMode == 1)
+		else if (Common.playMode == PlayMode.困难模式)
 		{
 			Common.floorMoveSpeed = 12;
 			Common.middleMoveSpeed = 0.5f;
 			Common.disMoveSpeed = 0.1f;
 		}
-		else if (Common.playMode == 2)
+		else if (Common.playMode == PlayMode.NewbieMode)
 		{
 			Common.floorMoveSpeed = 7;
 			Common.middleMoveSpeed = 0.5f;
@@ -187,7 +187,7 @@ public class MainGameInit : MonoBehaviour
 		RoadDataInit();
 		Common.backgroundName = Common.BackgroundName.City;
 		
-		if (Common.playMode != 2)
+		if (Common.playMode != PlayMode.NewbieMode)
 		{
 			Common.roadIndex = 0;
 			CreatFloor(0, 0);
@@ -263,7 +263,7 @@ public class MainGameInit : MonoBehaviour
 		if (floor1 != null)
 		{
 			String[] strArray;
-			if(Common.playMode == 2)
+			if(Common.playMode == PlayMode.NewbieMode)
 				strArray = Common.newRoadData.RoadInfo[riIndex].Split('#');
 			else
 				strArray = Common.roadData[roadIndex].RoadInfo[riIndex].Split('#');
