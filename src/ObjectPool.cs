@@ -45,17 +45,17 @@ public class ObjectPool : MonoBehaviour
 
 		pooledObjects = new List<GameObject>[objectPrefabs.Length];
 
-		int i2 = 0;
+		int prefabIndex = 0;
 		foreach (GameObject objectPrefab in objectPrefabs)
 		{
-			pooledObjects[i2] = new List<GameObject>();
+			pooledObjects[prefabIndex] = new List<GameObject>();
 
 			int bufferAmount;
 
 			// amountToBuffer may be shorter than objectPrefabs; the other prefabs get
 			// defaultBufferAmount copies.
-			if (i2 < amountToBuffer.Length)
-				bufferAmount = amountToBuffer[i2];
+			if (prefabIndex < amountToBuffer.Length)
+				bufferAmount = amountToBuffer[prefabIndex];
 			else
 				bufferAmount = defaultBufferAmount;
 
@@ -66,7 +66,7 @@ public class ObjectPool : MonoBehaviour
 				AddPoolObject(newObj);
 			}
 
-			i2++;
+			prefabIndex++;
 		}
 		if (gameObject.name == "ObjectPool" && !Common.roadSet && Common.loadName == "MainGame")
 		{
