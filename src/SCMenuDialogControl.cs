@@ -231,12 +231,12 @@ public class SCMenuDialogControl : MonoBehaviour {
 			if (hMBtn.gameObject == go) {
 				if (!hbtLock.gameObject.activeSelf) {
 					cf.AudioPlay (btnSound, "Sound");
-					Common.playMode = 1;
+					Common.playMode = PlayMode.困难模式;
 					hMBtn.gameObject.SetActive (false);
 					dMBtn.gameObject.SetActive (false);
 					goBtn.gameObject.SetActive (true);
 					ArrowState (false);
-					Common.uiIndex = 2;
+					Common.uiIndex = UIIndex.GAME;
 					Common.myTalkingData.OnButtonClick ("困难模式", "游戏主界面");
 				}else {
 					cf.BayWindowCreate (op, "拥有四个角色解锁", transform);
@@ -246,12 +246,12 @@ public class SCMenuDialogControl : MonoBehaviour {
 			}
 			if (dMBtn.gameObject == go) {
 				cf.AudioPlay (btnSound, "Sound");
-				Common.playMode = 0;
+				Common.playMode = PlayMode.一般模式;
 				hMBtn.gameObject.SetActive (false);
 				dMBtn.gameObject.SetActive (false);
 				goBtn.gameObject.SetActive (true);
 				ArrowState (false);
-				Common.uiIndex = 2;
+				Common.uiIndex = UIIndex.GAME;
 				// During the guide, the normal-mode button is put back under Right and the guide
 				// overlay goes back to the pool before the next step is shown.
 				if (Common.basePlayerData.IsHelp == 0) {
@@ -286,7 +286,7 @@ public class SCMenuDialogControl : MonoBehaviour {
 				cf.AudioPlay (btnSound, "Sound");
 				roleChTf.gameObject.SetActive (true);
 				roleChTf.GetComponent<RoleChiocesControl> ().Init ();
-				Common.uiIndex = 3;
+				Common.uiIndex = UIIndex.ROLECHIOSCE;
 				gameObject.SetActive (false);
 				Common.myTalkingData.OnButtonClick ("角色", "游戏主界面");
 			}
@@ -376,7 +376,7 @@ public class SCMenuDialogControl : MonoBehaviour {
 				// At guide step 3 the run starts in playMode 2 and grants the first-run award.
 				// Step 22 only advances the step.
 				if (Common.basePlayerData.IsHelp == 0 && Common.helpStep == 3) {
-					Common.playMode = 2;
+					Common.playMode = PlayMode.NewbieMode;
 					Common.helpStep ++;
 					Common.isFirstAward = true;
 				}else if (Common.basePlayerData.IsHelp == 0 && Common.helpStep == 22) {
@@ -412,7 +412,7 @@ public class SCMenuDialogControl : MonoBehaviour {
 						break;
 				}
 				// Replaying the tutorial always uses playMode 2 and step 4, with no first award.
-				Common.playMode = 2;
+				Common.playMode = PlayMode.NewbieMode;
 				Common.helpStep = 4;
 				Common.isFirstAward = false;
 				Common.loadName = "MainGame";
@@ -516,8 +516,8 @@ public class SCMenuDialogControl : MonoBehaviour {
 				go1.name = i.ToString ();
 				// The scShop icon index is taken from the last two digits of PropsID. 201 maps to
 				// texture 0 and 203 maps to texture 2.
-				int a = Common.propsData [i].PropsID % 100 - 1;
-				go1.transform.FindChild ("Icon").GetComponent<RawImage> ().texture = scShop_Commodity [a];
+				int iconIndex = Common.propsData [i].PropsID % 100 - 1;
+				go1.transform.FindChild ("Icon").GetComponent<RawImage> ().texture = scShop_Commodity [iconIndex];
 				go1.transform.FindChild ("Name").GetComponent<Text> ().text = Common.propsData [i].PropsName;
 				go1.transform.FindChild ("Description").GetComponent<Text> ().text = Common.propsData [i].Description;
 				go1.transform.FindChild ("BuyBG/Text").GetComponent<Text> ().text = Common.propsData [i].Price.ToString ();
