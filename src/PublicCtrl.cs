@@ -375,6 +375,6 @@ public class PublicCtrl : MonoBehaviour
                 break;
         }
 
-        return (float)ran.Next(min, max);
+        return ran.Next(min, max);
     }
 }
