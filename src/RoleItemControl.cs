@@ -47,7 +47,7 @@ public class RoleItemControl : MonoBehaviour {
         EventTriggerListener.Get(unlockBtn.gameObject).onDown = OnButtonDown;
         //顶部菜单获取
         top = top != null ? top : GameObject.Find("Top").transform.GetComponent<TopMenuControl>();
-        scc = ((Transform)top.transform.parent.FindChild("SCMenu")).GetComponent<SCMenuDialogControl>();
+        scc = top.transform.parent.FindChild("SCMenu").GetComponent<SCMenuDialogControl>();
         //角色升级界面
         rluc = rluc != null ? rluc : top.transform.parent.FindChild("RoleLvUp").transform.GetComponent<RoleLvUpControl>();
         //按钮声音获取
@@ -97,8 +97,8 @@ public class RoleItemControl : MonoBehaviour {
                 rluc.gameObject.SetActive(true);
                 rluc.Init(index);
                 rluc.transform.parent.FindChild("RoleChioces").gameObject.SetActive(false);
-                // uiIndex 4 marks the level-up panel as the current screen.
-                Common.uiIndex = 4;
+                // uiIndex ROLEUPLV marks the level-up panel as the current screen.
+                Common.uiIndex = UIIndex.ROLEUPLV;
                 Common.myTalkingData.OnButtonClick(Common.HaveRoleData[index].RoleName + "升级", "角色选择页面");
             }
 
