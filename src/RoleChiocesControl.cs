@@ -61,7 +61,7 @@ public class RoleChiocesControl : MonoBehaviour {
         // Records where the press started so that a drag across the strip is not taken as a tap.
         if (Input.GetMouseButtonDown(0))
         {
-          RaycastHit2D hit2=   Physics2D.Raycast((Vector2)Camera.main.ScreenToWorldPoint(Input.mousePosition), Vector2.zero);
+          RaycastHit2D hit2=   Physics2D.Raycast(Camera.main.ScreenToWorldPoint(Input.mousePosition), Vector2.zero);
           if (hit2.transform != null)
           {
               downPs = Input.mousePosition;
@@ -72,7 +72,7 @@ public class RoleChiocesControl : MonoBehaviour {
         }
         if (Input.GetMouseButtonUp(0))
         {
-            RaycastHit2D hit2 = Physics2D.Raycast((Vector2)Camera.main.ScreenToWorldPoint(Input.mousePosition), Vector2.zero);
+            RaycastHit2D hit2 = Physics2D.Raycast(Camera.main.ScreenToWorldPoint(Input.mousePosition), Vector2.zero);
             // Only a release at exactly the press position counts as a selection.
             if (hit2.transform != null&&Input.mousePosition==downPs)
             {
