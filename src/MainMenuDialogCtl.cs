@@ -80,7 +80,7 @@ public class MainMenuDialogCtl : MonoBehaviour {
 				scMenu.gameObject.SetActive (true);
 				top.gameObject.SetActive (true);
 				this.gameObject.SetActive (false);
-				Common.uiIndex = 1;
+				Common.uiIndex = UIIndex.NORMAL;
 				Common.myTalkingData.OnButtonClick ("开始游戏", "游戏首页");
 			}
 		}

@@ -215,11 +215,11 @@ public class RoleLvUpControl : MonoBehaviour {
                 // visible after GoToScShop.
                 if (sc.goBtn.gameObject.activeSelf)
                 {
-                    Common.uiIndex = 2;
+                    Common.uiIndex = UIIndex.GAME;
                 }
                 else
                 {
-                    Common.uiIndex = 1;
+                    Common.uiIndex = UIIndex.NORMAL;
                 }
                 this.gameObject.SetActive(false);
             }
