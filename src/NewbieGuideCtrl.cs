@@ -260,7 +260,7 @@ public class NewbieGuideCtrl : MonoBehaviour
                     Common.currentRole = "ZhaiNan";
                     break;
             }
-            Common.playMode = 2;
+            Common.playMode = PlayMode.NewbieMode;
             // A replay restarts at step 4 with isFirstAward cleared, so the next JieSuan credits
             // nothing.
             Common.helpStep = 4;
