@@ -241,21 +241,21 @@ public class PropsBuyControl : MonoBehaviour
         // Draws 0 to 99, compared against cumulative percentages from Function as six
         // ';'-separated fractions. With "0.5;0.3;0.2;0;0;0", 0-49 gives 102, 50-79 gives 103,
         // 80-99 gives 104.
-        int num = ran.Next(0, 100);
+        int roll = ran.Next(0, 100);
         string[] strs = Common.propsData[id].Function.Split(';');
         try
         {
-            if (num < float.Parse(strs[0]) * 100)
+            if (roll < float.Parse(strs[0]) * 100)
                 return "102";
-            else if (num < float.Parse(strs[0]) * 100 + float.Parse(strs[1]) * 100)
+            else if (roll < float.Parse(strs[0]) * 100 + float.Parse(strs[1]) * 100)
                 return "103";
-            else if (num < float.Parse(strs[0]) * 100 + float.Parse(strs[1]) * 100 + float.Parse(strs[2]) * 100)
+            else if (roll < float.Parse(strs[0]) * 100 + float.Parse(strs[1]) * 100 + float.Parse(strs[2]) * 100)
                 return "104";
-            else if (num < float.Parse(strs[0]) * 100 + float.Parse(strs[1]) * 100 + float.Parse(strs[2]) * 100 + float.Parse(strs[3]) * 100)
+            else if (roll < float.Parse(strs[0]) * 100 + float.Parse(strs[1]) * 100 + float.Parse(strs[2]) * 100 + float.Parse(strs[3]) * 100)
                 return "105";
-            else if (num < float.Parse(strs[0]) * 100 + float.Parse(strs[1]) * 100 + float.Parse(strs[2]) * 100 + float.Parse(strs[3]) * 100 + float.Parse(strs[4]) * 100)
+            else if (roll < float.Parse(strs[0]) * 100 + float.Parse(strs[1]) * 100 + float.Parse(strs[2]) * 100 + float.Parse(strs[3]) * 100 + float.Parse(strs[4]) * 100)
                 return "106";
-            else if (num < float.Parse(strs[0]) * 100 + float.Parse(strs[1]) * 100 + float.Parse(strs[2]) * 100 + float.Parse(strs[3]) * 100 + float.Parse(strs[4]) * 100 + float.Parse(strs[5]) * 100)
+            else if (roll < float.Parse(strs[0]) * 100 + float.Parse(strs[1]) * 100 + float.Parse(strs[2]) * 100 + float.Parse(strs[3]) * 100 + float.Parse(strs[4]) * 100 + float.Parse(strs[5]) * 100)
                 return "107";
             else
             {
