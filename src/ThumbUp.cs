@@ -13,7 +13,7 @@ public class ThumbUp : MonoBehaviour {
 	//计时
 	private AudioSource bgMusic;//背景音乐
 	private AudioSource mySound;//物理音效
-	private AudioSource thumpUpAs;
+	private AudioSource thumbUpAs;
 	private AudioSource missAs;
 	private AudioClip missSound;//低落音效
 	private AudioClip zanSound;//点赞音效
@@ -76,7 +76,7 @@ public class ThumbUp : MonoBehaviour {
 		EventTriggerListener.Get (thumbUpBtn.gameObject).onDown = OnButtonClick;
 		EventTriggerListener.Get (threadBtn.gameObject).onDown = OnButtonClick;
 
-		thumpUpAs = thumbUpBtn.GetComponent<AudioSource> ();
+		thumbUpAs = thumbUpBtn.GetComponent<AudioSource> ();
 		missAs = threadBtn.GetComponent<AudioSource> ();
 
 		likingText = likingText != null ? likingText : transform.parent.FindChild ("Liking/Text").GetComponent<Text> ();
@@ -142,7 +142,7 @@ public class ThumbUp : MonoBehaviour {
 			if (go == thumbUpBtn.gameObject) {
 				mySound.clip = zanSound;
 				cf.AudioPlay(mySound, "Sound");
-				cf.AudioPlay (thumpUpAs, "Sound");
+				cf.AudioPlay (thumbUpAs, "Sound");
 				ScoreCombo (0);
 				clickTimes++;
 			} else if (go == threadBtn.gameObject) {
