@@ -162,7 +162,7 @@ public class CandidControl : MonoBehaviour {
                 }
                 else
                 {
-                    currentFram = currentFram = playerAnim.Length / 2;
+                    currentFram = playerAnim.Length / 2;
                 }
             }
             gameTimeText.text = Mathf.RoundToInt(gameTime).ToString() + "S";
