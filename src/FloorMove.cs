@@ -8,7 +8,7 @@ public class FloorMove : MonoBehaviour {
 
 
     public int floorRoad;
-    bool flags = true;
+    bool canCreate = true;
     GameObject[] props;
 
     System.Random ran = new System.Random ();
@@ -26,9 +26,9 @@ public class FloorMove : MonoBehaviour {
     float fixfps;
     void FixedUpdate()
     {
-        if ((int)Common.gameState == 0)
+        if (Common.gameState == Common.GameState.Run)
         {
-            if (Common.playerState != Common.PlayerState.Death || (int)Common.deathState == 0)
+            if (Common.playerState != Common.PlayerState.Death || Common.deathState == Common.DeathState.begin)
             {
                 // Both meter counters scale by 10/18, so a speed of 18 adds 10 meters per second.
                 bonuceM += (Common.floorMoveSpeed + Common.SpeedUpgrade) * Time.deltaTime * 10 / 18;
@@ -62,9 +62,9 @@ public class FloorMove : MonoBehaviour {
         // The childCount guard stops GetChild from throwing before the first segment exists.
         if (transform.childCount > 0)
         {
-            if (transform.GetChild(0).position.x < -10f && flags)
+            if (transform.GetChild(0).position.x < -10f && canCreate)
             {
-                flags = false;
+                canCreate = false;
                 // While roadSet holds, no new segment is created, though the flag still flips so
                 // recycling continues.
                 if (!Common.roadSet)
@@ -72,9 +72,9 @@ public class FloorMove : MonoBehaviour {
                     Create();
                 }
             }
-            if (transform.GetChild(0).position.x < -11f && !flags)
+            if (transform.GetChild(0).position.x < -11f && !canCreate)
             {
-                flags = true;
+                canCreate = true;
 
                 RectTransform[] rt = transform.GetChild(0).gameObject.GetComponentsInChildren<RectTransform>();
                 for (int i = 0; i < rt.Length; i++)
@@ -102,7 +102,7 @@ public class FloorMove : MonoBehaviour {
         floorRoad ++;
 
         string[] roadInfo;
-        if (Common.playMode == 2)
+        if (Common.playMode == PlayMode.NewbieMode)
         {
             //非引导
             roadInfo = Common.newRoadData.RoadInfo[Common.roadInfoIndex].Split('#');
@@ -125,7 +125,7 @@ public class FloorMove : MonoBehaviour {
                     string itemName = itemInfo[0].Split().GetValue(0).ToString();
 
                     //道具是否随机
-                    if (itemName.Contains("Props")&&Common.playMode!=2)
+                    if (itemName.Contains("Props")&&Common.playMode!=PlayMode.NewbieMode)
                     {
                         //随机数
                         int ranProps = ran.Next(0, 100);
@@ -235,7 +235,7 @@ public class FloorMove : MonoBehaviour {
         Common.roadInfoIndex++;
         // The bound is the road that Create reads: newRoadData in playMode 2, else roadData; after
         // the last road, it keeps replaying the final road.
-        if (Common.roadInfoIndex >= (Common.playMode == 2 ? Common.newRoadData : Common.roadData[Common.roadIndex]).RoadInfo.Count)
+        if (Common.roadInfoIndex >= (Common.playMode == PlayMode.NewbieMode ? Common.newRoadData : Common.roadData[Common.roadIndex]).RoadInfo.Count)
         {
             if (Common.roadIndex < Common.roadData.Count-1)
             {
