@@ -5,28 +5,28 @@ public class DistaviewMove : MonoBehaviour {
     ObjectPool objectpool;
     public int distantviewRoad;
 
-    bool flags = true;
+    bool canCreate = true;
 
 	// Use this for initialization
 	void Start () {
         objectpool = GameObject.Find("ObjectPool").GetComponent<ObjectPool>();
 	}
 	void LateUpdate () {
-        // A gameState of 0 is compared by cast; the layer stops once the player dies.
-        if ((int)Common.gameState == 0 && Common.playerState != Common.PlayerState.Death)
+        // The layer stops once the player dies.
+        if (Common.gameState == Common.GameState.Run && Common.playerState != Common.PlayerState.Death)
         {
             transform.Translate(Vector3.left * Common.disMoveSpeed * Time.smoothDeltaTime);
         }
         // Creating at -15 and recycling at -19 means the next tile is always spawned before the
-        // oldest one is pooled; flags makes each step fire only once per tile.
-        if (transform.GetChild(0).position.x < -15f && flags)
+        // oldest one is pooled; canCreate makes each step fire only once per tile.
+        if (transform.GetChild(0).position.x < -15f && canCreate)
         {
-            flags = false;
+            canCreate = false;
             Create();
         }
-        if (transform.GetChild(0).position.x < -19f && !flags)
+        if (transform.GetChild(0).position.x < -19f && !canCreate)
         {
-            flags = true;
+            canCreate = true;
 
             // GetComponentsInChildren includes the tile itself, so the name check stops it from
             // being pooled twice before it is pooled on its own below.

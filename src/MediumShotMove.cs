@@ -8,7 +8,7 @@ public class MediumShotMove : MonoBehaviour {
  
 
     public int mediumShotRoad;
-    bool flags = true;
+    bool canCreate = true;
 
 	// Use this for initialization
 	void Start () {
@@ -17,22 +17,22 @@ public class MediumShotMove : MonoBehaviour {
 	}
     void LateUpdate()
     {
-        // Same cast check as the distant layer; this layer halts on death.
-        if ((int)Common.gameState == 0 && Common.playerState != Common.PlayerState.Death)
+        // Same check as the distant layer; this layer halts on death.
+        if (Common.gameState == Common.GameState.Run && Common.playerState != Common.PlayerState.Death)
         {
             transform.Translate(Vector3.left * Common.middleMoveSpeed * Time.smoothDeltaTime);
         }
 
         // Same spawn at -15 and recycle at -19 as the distant layer, with one new tile per
         // recycled tile.
-        if (transform.GetChild(0).position.x < -15f && flags)
+        if (transform.GetChild(0).position.x < -15f && canCreate)
         {
-            flags = false;
+            canCreate = false;
             Create();
         }
-        if (transform.GetChild(0).position.x < -19f && !flags)
+        if (transform.GetChild(0).position.x < -19f && !canCreate)
         {
-            flags = true;
+            canCreate = true;
 
             RectTransform[] rt = transform.GetChild(0).gameObject.GetComponentsInChildren<RectTransform>();
             for (int i = 0; i < rt.Length; i++)
