@@ -5,7 +5,7 @@ public class SpiderCtrl : MonoBehaviour {
 	
 	private Transform player;
 	
-	private bool flag;
+	private bool canDrop;
 
 	private float tsY;
 
@@ -18,7 +18,7 @@ public class SpiderCtrl : MonoBehaviour {
 	
 	void OnEnable(){
 
-		flag = true;
+		canDrop = true;
 
 		// A new stop height is drawn on each enable, from 0.00 to 1.99 in steps of 0.01.
 		tsY = ran.Next(0,200)/100f;
@@ -32,7 +32,7 @@ public class SpiderCtrl : MonoBehaviour {
 			
 			player = GameObject.Find("Player").transform;
 			
-		}else if(player.position.x>transform.position.x-8 && flag){
+		}else if(player.position.x>transform.position.x-8 && canDrop){
 			
 			Anim();
 			
@@ -48,7 +48,7 @@ public class SpiderCtrl : MonoBehaviour {
 		
 		if(transform.position.y<tsY+0.5f){
 			
-			flag = false;
+			canDrop = false;
 			
 		}
 		
