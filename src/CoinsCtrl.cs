@@ -5,7 +5,7 @@ using UnityEngine.UI;
 public class CoinsCtrl : MonoBehaviour {
 
     private Image mri;
-    private int current, i = 1;
+    private int current, step = 1;
     private float fps;
 
     void OnEnable()
@@ -26,15 +26,15 @@ public class CoinsCtrl : MonoBehaviour {
         {
             fps = 0;
             // Reverse at either end so the index bounces; with 4 frames it runs 1,2,3,2,1,0,1.
-            if (current == Common.coinsSP.Length - 1 && i == 1)
+            if (current == Common.coinsSP.Length - 1 && step == 1)
             {
-                i = -i;
+                step = -step;
             }
-            else if (current == 0 && i == -1)
+            else if (current == 0 && step == -1)
             {
-                i = -i;
+                step = -step;
             }
-            current += i;
+            current += step;
             if (transform.name.Contains("coins"))
             {
                 mri.sprite = Common.coinsSP[current];
