@@ -104,12 +104,12 @@ public class FloorMove : MonoBehaviour {
         string[] roadInfo;
         if (Common.playMode == PlayMode.NewbieMode)
         {
-            //非引导
+            //引导
             roadInfo = Common.newRoadData.RoadInfo[Common.roadInfoIndex].Split('#');
         }
         else
         {
-            //引导
+            //非引导
             roadInfo = Common.roadData[Common.roadIndex].RoadInfo[Common.roadInfoIndex].Split('#');
         }
         if (!string.IsNullOrEmpty(roadInfo[0]))

@@ -20,8 +20,6 @@ public class IosBuyCtrl : MonoBehaviour {
 	/// BuyCommdity.
 	/// </summary>
 	string[] mmAccountingPoint ={"YOUR_PAYCODE_1","YOUR_PAYCODE_2","YOUR_PAYCODE_3","YOUR_PAYCODE_4"};
-	
-	private static Dictionary <string,int> ae;
 
 	// Use this for initialization
 	void Start () {

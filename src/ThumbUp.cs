@@ -231,7 +231,7 @@ public class ThumbUp : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Started nowhere in the shown code. It hides redLight, which is never assigned here, and
+	/// Nothing starts this coroutine. It hides redLight, which this class never assigns, and
 	/// resets redFlags.
 	/// </summary>
 	IEnumerator RedAnimTime() {
