@@ -279,9 +279,7 @@ public class Common
 	public static Texture2D[] LoadAnimPicture(string path)
     {       
 		
-        Texture2D[] mSprite = Resources.LoadAll<Texture2D>(path);
-		
-        return mSprite;
+        return Resources.LoadAll<Texture2D>(path);
     }
 	
 	public static void ButtonIsUse(bool flags){
