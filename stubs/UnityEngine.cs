@@ -1,6 +1,6 @@
 // Stand-in for the Unity 5 engine (UnityEngine) as the game's scripts call it: objects, components and
 // transforms (every transform a RectTransform), coroutines, time, input, resources, prefs, audio state,
-// box overlap 2D physics, scenes. Only the members the scripts call (see shared/unity-api.md).
+// box overlap 2D physics, scenes. Only the members the scripts call.
 // Left out: rendering (textures are blank, nothing is drawn), sound output, forces and rotation in
 // physics, the editor and its serialization (Instantiate copies the fields Unity would serialize).
 // The frame loop, message order and the host side (scenes, prefabs, taps) are in UnityHost.cs.
