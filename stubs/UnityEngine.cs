@@ -537,7 +537,7 @@ namespace UnityEngine
 		}
 		static Store data;
 		static string FilePath { get { return Path.Combine(Application.persistentDataPath, "prefs.json"); } }
-		static Store D
+		static Store Data
 		{
 			get { return data ?? (data = File.Exists(FilePath) ? JsonMapper.ToObject<Store>(File.ReadAllText(FilePath)) : new Store()); }
 		}
@@ -545,15 +545,15 @@ namespace UnityEngine
 		static void Save()
 		{
 			Directory.CreateDirectory(Application.persistentDataPath);
-			File.WriteAllText(FilePath, JsonMapper.ToJson(D));
+			File.WriteAllText(FilePath, JsonMapper.ToJson(Data));
 		}
-		public static void SetString(string key, string value) { D.ints.Remove(key); D.strings[key] = value; Save(); }
+		public static void SetString(string key, string value) { Data.ints.Remove(key); Data.strings[key] = value; Save(); }
 		public static string GetString(string key) { return GetString(key, ""); }
-		public static string GetString(string key, string defaultValue) { string v; return D.strings.TryGetValue(key, out v) ? v : defaultValue; }
-		public static void SetInt(string key, int value) { D.strings.Remove(key); D.ints[key] = value; Save(); }
+		public static string GetString(string key, string defaultValue) { string v; return Data.strings.TryGetValue(key, out v) ? v : defaultValue; }
+		public static void SetInt(string key, int value) { Data.strings.Remove(key); Data.ints[key] = value; Save(); }
 		public static int GetInt(string key) { return GetInt(key, 0); }
-		public static int GetInt(string key, int defaultValue) { int v; return D.ints.TryGetValue(key, out v) ? v : defaultValue; }
-		public static bool HasKey(string key) { return D.strings.ContainsKey(key) || D.ints.ContainsKey(key); }
+		public static int GetInt(string key, int defaultValue) { int v; return Data.ints.TryGetValue(key, out v) ? v : defaultValue; }
+		public static bool HasKey(string key) { return Data.strings.ContainsKey(key) || Data.ints.ContainsKey(key); }
 		public static void DeleteAll() { data = new Store(); Save(); }
 	}
 
