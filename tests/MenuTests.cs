@@ -6,7 +6,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>The menu jobs: title, settings, secrets, mode menu, shops, top bar, pay dialog.</summary>
+/// <summary>The menus: title, settings, secrets, mode menu, shops, top bar, pay dialog.</summary>
 public class MenuTests : GameTest
 {
 	const string Shop = "MainDialog/SCMenu/Right/ShopScrollViewBG/ShopScrollView/";

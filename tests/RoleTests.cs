@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>The role jobs: role strip, choose, buy, unlock, level up.</summary>
+/// <summary>The roles: role strip, choose, buy, unlock, level up.</summary>
 public class RoleTests : GameTest
 {
 	const string Strip = "MainDialog/RoleChioces/Scrollview/Role/";
