@@ -1,6 +1,5 @@
 using System.Globalization;
 using UnityEngine;
-using UnityEngine.UI;
 using Xunit;
 
 /// <summary>The newbie guide: a new player's first start to IsHelp 1, typed as the start program's commands.</summary>

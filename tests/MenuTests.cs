@@ -1,7 +1,5 @@
 using System;
-using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -89,7 +87,7 @@ public class MenuTests : GameTest
 		Assert.NotNull(heart);
 		float grown = 0;
 		for (int i = 0; i < 90 && heart.activeSelf; i++, Host.Step())
-			grown = System.Math.Max(grown, heart.transform.localScale.x);
+			grown = Math.Max(grown, heart.transform.localScale.x);
 		Assert.False(heart.activeSelf);
 		Assert.True(grown >= 1);
 		Assert.Null(heart.transform.parent.parent);

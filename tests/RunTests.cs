@@ -1,7 +1,5 @@
-using System;
 using System.Linq;
 using UnityEngine;
-using UnityEngine.UI;
 using Xunit;
 
 /// <summary>The run: its start, the controls, pickups and hazards, pause; then the rules they rest on.</summary>
