@@ -111,7 +111,7 @@ public class MenuTests : GameTest
 		Assert.Equal("FeiZhuLiu", Common.currentRole);
 		Assert.True(Common.isShop_Driving);
 		Assert.False(Common.isShop_Dance);
-		Assert.Equal(0, Common.playMode);
+		Assert.Equal(PlayMode.一般模式, Common.playMode);
 		Assert.Equal("MainGame", Common.loadName);
 		Assert.Equal("LoadingStart", Host.CurrentScene);
 	}
@@ -198,7 +198,7 @@ public class MenuTests : GameTest
 		Assert.Null(Find("MainDialog/SCMenu/Right/HeavyMode/Suo"));
 		Host.Tap("MainDialog/SCMenu/Right/HeavyMode");
 		Assert.NotNull(Find("MainDialog/SCMenu/Right/Go"));
-		Assert.Equal(1, Common.playMode);
+		Assert.Equal(PlayMode.困难模式, Common.playMode);
 		Host.Tap("MainDialog/SCMenu/Right/Go");
 		Host.Wait(4);
 		Assert.Equal("MainGame", Host.CurrentScene);
@@ -235,7 +235,7 @@ public class MenuTests : GameTest
 	{
 		Begin();
 		Host.Tap("MainDialog/SCMenu/Left/Course");
-		Assert.Equal(2, Common.playMode);
+		Assert.Equal(PlayMode.NewbieMode, Common.playMode);
 		Assert.Equal(4, Common.helpStep);
 		Assert.False(Common.isFirstAward);
 		Assert.Equal("LoadingStart", Host.CurrentScene);
