@@ -27,8 +27,8 @@ public class SCMenuDialogControl : MonoBehaviour {
 	private Texture2D btnBgNoChioce;
 	private RawImage scShopTextPic; 
 
-	private Color golden = new Color (1, 0.90196079f, 0.08235294f, 1);
-	private Color purple = new Color (0.80784315f, 0.53333336f, 0.77647061f, 1);
+	private Color golden = new Color (1, 230 / 255f, 21 / 255f, 1);
+	private Color purple = new Color (206 / 255f, 136 / 255f, 198 / 255f, 1);
 	private GameObject commodityItem;
 	private Transform attributeUI;
 	private bool attributeTDflags;
