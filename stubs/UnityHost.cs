@@ -189,14 +189,8 @@ namespace UnityEngine
 			Transform root = g.transform;
 			while (root.parent != null) root = root.parent;
 			List<GameObject> drawn = new List<GameObject>();
-			Drawn(root.gameObject, drawn);
+			Walk(root.gameObject, drawn);
 			return drawn.Skip(drawn.IndexOf(g) + 1).FirstOrDefault(c => c.covers);
-		}
-		static void Drawn(GameObject g, List<GameObject> drawn)
-		{
-			if (!g.active) return;
-			drawn.Add(g);
-			foreach (Transform t in g.transform.children) Drawn(t.gameObject, drawn);
 		}
 
 		static GameObject Target(string path)
